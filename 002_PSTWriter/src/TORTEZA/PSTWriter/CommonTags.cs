@@ -1,0 +1,9 @@
+namespace TORTEZA.PSTWriter
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    internal class CommonTags
+    {
+    }
+}

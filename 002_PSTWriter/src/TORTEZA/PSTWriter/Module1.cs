@@ -1,0 +1,12 @@
+namespace TORTEZA.PSTWriter
+{
+    /// <summary>
+    /// Entry point with an empty body, so running the assembly directly does nothing.
+    /// </summary>
+    internal class Module1
+    {
+        internal static void Main()
+        {
+        }
+    }
+}

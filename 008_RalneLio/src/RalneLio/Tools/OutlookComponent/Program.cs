@@ -1,0 +1,72 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Logger;
+using PrinoVex.Gadgets;
+
+namespace RalneLio.Tools.OutlookComponent
+{
+    /// <summary>
+    /// The application allows only one running instance and shows a splash form before the main
+    /// window.
+    /// </summary>
+    static class Program
+    {
+        static ExceptionLogger m_LogObj = new ExceptionLogger("Program");
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [STAThread]
+        static void Main()
+        {
+            if (CheckIfAppRunning())
+            {
+                // The "Product" key must exist in the exe's appSettings. If it is missing, reading
+                // .Value throws before the alert is shown.
+                System.Configuration.Configuration objConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+                string strProductName = objConfig.AppSettings.Settings["Product"].Value;
+                Util.ShowAlert("PrinoVex " + strProductName, "Another instance of the application is already running.", Choice.OK);
+                return;
+            }
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Splash splashObj = new Splash();
+                // Application.Run blocks until the splash form closes. Only then does the main
+                // window start its own message loop.
+                Application.Run(splashObj);
+            Application.Run(new OutlookStyleUIView());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool CheckIfAppRunning()
+        {
+            // If the process lookup throws, the error is logged and the result stays false, so
+            // startup continues.
+            bool bReturn = false;
+
+            try
+            {
+                //get current process count
+                string strProcessName = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+
+                // Processes are matched by executable name only. The current process is included
+                // in the list, so more than one match means another instance is running. A copy
+                // started under a different file name is not detected.
+                System.Diagnostics.Process[] pOpenFile = System.Diagnostics.Process.GetProcessesByName(strProcessName);
+
+                if (pOpenFile.Length > 1)
+                {
+                    bReturn = true;
+                }
+
+            }
+            catch (Exception e_Aexception)
+            {
+                m_LogObj.LogError("Program", "CheckIfAppRunning", e_Aexception);
+            }
+
+            return bReturn;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace TORTEZA.MessagingHelper
+{
+    using ChilkatDotNet2;
+    using TORTEZA.Log;
+    using MailExaminerCommon.Library;
+
+    /// <summary>
+    /// Field name keys for reading message parts; as public consts, their values are compiled into
+    /// callers, so changing one needs those assemblies rebuilt.
+    /// </summary>
+    public class MessageCLASS
+    {
+        // Fields
+        public const string Subject = "Subject";
+        /// <summary>
+        /// Unlike Subject, these names are all lowercase.
+        /// </summary>
+        public const string SenderEmailAddress = "senderemailaddress";
+        public const string ReceivedDateTime = "receiveddatetime";
+        public const string AttachmentsFileName = "attachmentsfilename";
+        public const string AttachmentCount = "attachmentcount";
+        public const string RTFBody = "rtfbody";
+        public const string Body = "body";
+        public const string HTMLBody = "htmlbody";
+
+        // Methods
+        public MessageCLASS()
+        {
+        }
+    }  
+}
