@@ -7,3 +7,34 @@ namespace TORTEZA.MailExaminerCommon
     {
     }
 }
+
+namespace TORTEZA.MailExaminerCommon
+{
+    /// <summary>How a reader treats the items it reads.</summary>
+    public enum Mode
+    {
+        ObjectAndEmlFile,
+        ProcessMode,
+        MappingMode,
+        Complete,
+        Full
+    }
+
+    /// <summary>How a file is scanned when it is added.</summary>
+    public enum ScanType
+    {
+        Automatic,
+        Normal,
+        COMPLETE_SCAN
+    }
+
+    /// <summary>The kind of item an export record describes.</summary>
+    public enum ObjectItemType
+    {
+    }
+
+    /// <summary>The kind of item being exported.</summary>
+    public enum exportType
+    {
+    }
+}

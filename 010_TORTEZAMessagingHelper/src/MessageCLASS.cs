@@ -1,8 +1,5 @@
 namespace TORTEZA.MessagingHelper
 {
-    using ChilkatDotNet2;
-    using TORTEZA.Log;
-    using MailExaminerCommon.Library;
 
     /// <summary>
     /// Field name keys for reading message parts; as public consts, their values are compiled into
