@@ -937,6 +937,15 @@ namespace TORTEZA.MailExaminerCommon
             return strReturn;
         }
 
+        /// <summary>
+        /// Whether the file is a valid licence for the mail library. No licence file is valid
+        /// here, so the answer is always false.
+        /// </summary>
+        public bool IsValidAsposeLicense(string p_strLicenseFilePath)
+        {
+            return false;
+        }
+
         #endregion
 
 

@@ -709,7 +709,7 @@ namespace PSTWriter
                         f_InfoObj.Type = ItemType.TASK;
                         break;
                     }
-                case IPMClassType.Note:
+                case IPMClassType.IPM_Sticky_Note:
                     {
                         f_itemCreated = saveNoteItemToPST((NoteItem)f_messageItem, FolderPath, FolderType.NOTE);
                         f_InfoObj.Type = ItemType.NOTES;

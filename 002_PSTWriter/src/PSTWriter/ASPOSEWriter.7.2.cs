@@ -261,7 +261,7 @@ namespace PSTWriter
                         // Only positive status values are copied. The Complete flag is checked
                         // second, so it overrides any copied status.
                         if ((int)p_objTaskItem.Status > 0)
-                            mapiTask.Status = p_objTaskItem.Status;
+                            mapiTask.Status = (MapiTaskStatus)p_objTaskItem.Status;
                         if (p_objTaskItem.Complete)
                             mapiTask.Status = MapiTaskStatus.Complete;
                     }

@@ -7,6 +7,7 @@ using GalneVan.Tools.SysMVPCommon;
 using TORTEZA.SysMessagingItems;
 using System.IO;
 using TORTEZA.Writer;
+using SysWriterCommon = TORTEZA.Writer.SysWriterCommon;
 using TORTEZA.Reader;
 using TORTEZA.MailExaminerCommon;
 using System.Data;

@@ -11,6 +11,7 @@ using GalneVan.Widgets.SysMessagingPreviewList.TabControls;
 using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
 using TORTEZA.MessagingHelper;
 using TORTEZA.Reader;
+using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Writer;

@@ -1,0 +1,9 @@
+using System;
+
+namespace TORTEZA.SysMessagingItems
+{
+    [Serializable]
+    public class AppointmentID : GenericItemID
+    {
+    }
+}
