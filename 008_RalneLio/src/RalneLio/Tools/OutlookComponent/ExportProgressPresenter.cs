@@ -3,7 +3,7 @@ using System.Text;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Common;
+using static RalneLio.Tools.OutlookComponent.Common;
 
 namespace RalneLio.Tools.OutlookComponent
 {

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Data;
 using System.Windows.Forms;
-using Common;
+using static RalneLio.Tools.OutlookComponent.Common;
 namespace RalneLio.Tools.OutlookComponent
 {
     /// <summary>

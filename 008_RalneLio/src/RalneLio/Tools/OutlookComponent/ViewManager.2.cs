@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.IO;
 using System.Runtime.CompilerServices;
-using Common;
+using static RalneLio.Tools.OutlookComponent.Common;
 using Logger;
 using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
 using GalneVan.Widgets.SysMessagingPreviewList;

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using TORTEZA.Reader;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
-using Common;
+using static RalneLio.Tools.OutlookComponent.Common;
 using Logger;
 using GalneVan.Tools.SysMVPCommon;
 using GalneVan.Widgets.SysMessagingPreviewList;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Common;
+using static RalneLio.Tools.OutlookComponent.Common;
 using GalneVan.Tools.SysPictureBox;
 using RalneLio.Tools.OutlookComponent.Properties;
 namespace RalneLio.Tools.OutlookComponent.View
