@@ -5,7 +5,7 @@ namespace TORTEZA.MessagingHelper
     /// Field name keys for reading message parts; as public consts, their values are compiled into
     /// callers, so changing one needs those assemblies rebuilt.
     /// </summary>
-    public class MessageCLASS
+    public class MessageClass
     {
         // Fields
         public const string Subject = "Subject";
@@ -19,9 +19,13 @@ namespace TORTEZA.MessagingHelper
         public const string RTFBody = "rtfbody";
         public const string Body = "body";
         public const string HTMLBody = "htmlbody";
+        /// <summary>
+        /// The folder where readers keep their temporary .eml copies.
+        /// </summary>
+        public static string TempMailPath;
 
         // Methods
-        public MessageCLASS()
+        public MessageClass()
         {
         }
     }  
