@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using TORTEZA.Writer;
@@ -12,7 +11,7 @@ using Logger;
 
 namespace PSTWriter
 {
-    internal partial class ASPOSEWriter : TORTEZA.PSTWriter.PSTWriter
+    internal partial class ASPOSEWriter : PSTWriter
     {
         private string[] m_strReplyTo = null;
         public static ExceptionLogger m_objLogFile = null;

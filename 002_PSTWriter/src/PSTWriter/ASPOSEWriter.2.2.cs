@@ -1,5 +1,4 @@
 using System;
-using IWriter;
 using System.IO;
 using TORTEZA.SysMessagingItems;
 using Logger;

@@ -124,7 +124,7 @@ namespace PSTWriter
                 // are never written.
                 if (p_sysEmail.CreationTime != DateTime.MinValue && p_sysEmail.CreationTime != DateTime.MaxValue)
                 {
-                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_CREATION_TIME, this.convertDateTime(p_sysEmail.CreationTime));
+                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_CREATION_TIME, convertDateTime(p_sysEmail.CreationTime));
                     p_Messageobj.SetProperty(pp);
                     pp = null;
                 }
@@ -199,7 +199,7 @@ namespace PSTWriter
                 }
                 if (p_sysEmail.LastModificationTime != DateTime.MinValue && p_sysEmail.LastModificationTime != DateTime.MaxValue)
                 {
-                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, this.convertDateTime(p_sysEmail.LastModificationTime));
+                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, convertDateTime(p_sysEmail.LastModificationTime));
                     p_Messageobj.Properties.Add(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, pp);
                     pp = null;
                 }
@@ -285,13 +285,13 @@ namespace PSTWriter
                 }
                 if (p_sysEmail.ReceivedDateTime != DateTime.MinValue && p_sysEmail.ReceivedDateTime != DateTime.MaxValue)
                 {
-                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_MESSAGE_DELIVERY_TIME, this.convertDateTime(p_sysEmail.ReceivedDateTime));
+                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_MESSAGE_DELIVERY_TIME, convertDateTime(p_sysEmail.ReceivedDateTime));
                     p_Messageobj.SetProperty(pp);
                     pp = null;
                 }
                 if (p_sysEmail.SentOn != DateTime.MinValue && p_sysEmail.SentOn != DateTime.MaxValue)
                 {
-                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_CLIENT_SUBMIT_TIME, this.convertDateTime(p_sysEmail.SentOn));
+                    MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_CLIENT_SUBMIT_TIME, convertDateTime(p_sysEmail.SentOn));
                     p_Messageobj.SetProperty(pp);
                     pp = null;
                 }

@@ -5,19 +5,13 @@ using TORTEZA.Writer.SysWriterCommon;
 using TORTEZA.MessagingHelper;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
-using TORTEZA.Message;
 using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
-using Aspose.Email.Scanner;
-using Aspose.Email.Exchange;
-using Aspose.Email.Storage;
 
  
 // For APOSE.EMAIL
-using TORTEZA.Logger;
 using Aspose.Email.Calendar;
-using SysMessagingItems.Microsoft.Exchange.WebServices.Data;
 using Aspose.Email.Calendar.Recurrences;
 using static TORTEZA.SysMessagingItems.RecurringAppointment;
 using Attachment = TORTEZA.SysMessagingItems.Attachment;
@@ -455,7 +449,7 @@ namespace PSTWriter
 
                                         if (dt_creationTime != DateTime.MinValue && dt_creationTime != DateTime.MaxValue)
                                         {
-                                            byte[] updatedPropValueBytes = this.convertDateTime(dt_creationTime);
+                                            byte[] updatedPropValueBytes = convertDateTime(dt_creationTime);
                                             MapiProperty prop1 = new MapiProperty(MapiPropertyTag.PR_CREATION_TIME, updatedPropValueBytes);
                                             // The attachment just added is always the last one in
                                             // the collection, so the timestamp properties are set
@@ -465,14 +459,14 @@ namespace PSTWriter
                                         }
                                         if (dt_lastModified != DateTime.MinValue && dt_lastModified != DateTime.MaxValue)
                                         {
-                                            byte[] updatedPropValueBytes = this.convertDateTime(dt_lastModified);
+                                            byte[] updatedPropValueBytes = convertDateTime(dt_lastModified);
                                             MapiProperty prop2 = new MapiProperty(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, updatedPropValueBytes);
                                             l_clAppointment.Attachments[l_clAppointment.Attachments.Count - 1].SetProperty(prop2);
 
                                         }
                                         if (dt_LastAccessTime != DateTime.MinValue && dt_LastAccessTime != DateTime.MaxValue)
                                         {
-                                            byte[] updatedPropValueBytes = this.convertDateTime(dt_LastAccessTime);
+                                            byte[] updatedPropValueBytes = convertDateTime(dt_LastAccessTime);
                                             MapiProperty prop3 = new MapiProperty(MapiPropertyTag.PR_LAST_ACCESS_TIME, updatedPropValueBytes);
                                             l_clAppointment.Attachments[l_clAppointment.Attachments.Count - 1].SetProperty(prop3);
                                         }

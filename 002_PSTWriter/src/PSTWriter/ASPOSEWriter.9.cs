@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using TORTEZA.Writer;
 using TORTEZA.MessagingHelper;
 using Logger;
-using TORTEZA.WriterCommon;
 using messaging = TORTEZA.SysMessagingItems;
 
 using Aspose.Email;

@@ -5,7 +5,6 @@ using TORTEZA;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 
-using MessagingHelper;
 
 namespace PSTWriter
 {

@@ -1,7 +1,6 @@
 using System;
 
 using TORTEZA.MessagingHelper;
-using TORTEZA.WriterCommon;
 using TORTEZA.Writer;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.MailExaminerCommon;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.IO;
-using TORTEZA.WriterCommon;
 using TORTEZA.Writer;
 using TORTEZA.MessagingHelper;
 using TORTEZA.Writer.SysWriterCommon;
@@ -67,7 +66,8 @@ namespace PSTWriter
                 {
                     m_objLogFile.LogError("PSTWriterFactory", strFuncName, " Size limit :- " + p_objCreateParam.SizeLimit.ToString());
                      // The final constructor argument is always false from this factory.
-                     objPSTWriter = new ASPOSEWriter(p_objCreateParam.objMode,p_objCreateParam.p_strPath,p_objCreateParam.SizeLimit,false);
+                     // The program passes the size limit in GB (the Split PST box and its default 19); the writer counts bytes.
+                     objPSTWriter = new ASPOSEWriter(p_objCreateParam.objMode,p_objCreateParam.p_strPath,p_objCreateParam.SizeLimit * 1073741824L,false);
 
                     if (objPSTWriter != null)
                         p_objWriter = objPSTWriter;

@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using System.Xml.Linq;
 using Aspose.Email.Mapi;
 
@@ -259,7 +261,8 @@ namespace Aspose.Email.Storage.Pst
                     m_store.DisplayName == null ? null : new XAttribute("displayName", m_store.DisplayName),
                     m_store.HasPassword ? new XAttribute("passwordSet", "true") : null,
                     m_rootFolder.ToXml()));
-            l_document.Save(m_filePath);
+            using (XmlWriter l_writer = XmlWriter.Create(m_filePath, new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true }))
+                l_document.Save(l_writer);
         }
 
         public void Dispose()
