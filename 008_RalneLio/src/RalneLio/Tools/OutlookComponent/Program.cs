@@ -54,6 +54,12 @@ namespace RalneLio.Tools.OutlookComponent
                 // in the list, so more than one match means another instance is running. A copy
                 // started under a different file name is not detected.
                 System.Diagnostics.Process[] pOpenFile = System.Diagnostics.Process.GetProcessesByName(strProcessName);
+                // Under Mono another copy's process is named after the runtime, not the program, so
+                // copies are found by this program's file on their command line.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    pOpenFile = Array.FindAll(System.Diagnostics.Process.GetProcesses(), p => IsThisProgramUnderMono(p, strProcessName));
+                }
 
                 if (pOpenFile.Length > 1)
                 {
@@ -67,6 +73,25 @@ namespace RalneLio.Tools.OutlookComponent
             }
 
             return bReturn;
+        }
+
+        private static bool IsThisProgramUnderMono(System.Diagnostics.Process p_Process, string p_strProcessName)
+        {
+            try
+            {
+                if (p_Process.ProcessName == p_strProcessName)
+                {
+                    return true;
+                }
+                string strExeName = System.IO.Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location);
+                return p_Process.ProcessName.StartsWith("mono")
+                    && Array.Exists(System.IO.File.ReadAllText("/proc/" + p_Process.Id + "/cmdline").Split('\0'), a => System.IO.Path.GetFileName(a) == strExeName);
+            }
+            catch (Exception)
+            {
+                // A process that ended meanwhile, or one whose command line cannot be read, is not a copy.
+                return false;
+            }
         }
     }
 }

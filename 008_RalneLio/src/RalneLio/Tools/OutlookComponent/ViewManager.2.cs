@@ -10,18 +10,11 @@ using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
 using GalneVan.Widgets.SysMessagingPreviewList;
 using GalneVan.Tools.SysMVPCommon;
 using TORTEZA.Reader;
-using TORTEZA.EML.Reader2;
-using GalneVan.Widgets.SysPreviewControls;
-using GalneVan.Widgets.SysPreviewControls.PreviewUserControls;
 using GalneVan.Widgets.SysMessagingPreviewList.TabControls;
 using TORTEZA.MailExaminerCommon;
 using System.Xml;
-using TORTEZA.MSG.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
-using CG.Trees;
-using GalneVan.Widgets.SysMessagingPreviewList.TreeView;
-using GalneVan.MailExaminerLocalLibrary.Search;
 
 namespace RalneLio.Tools.OutlookComponent
 {

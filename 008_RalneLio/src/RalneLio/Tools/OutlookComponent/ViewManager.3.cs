@@ -15,10 +15,7 @@ namespace RalneLio.Tools.OutlookComponent
 
     using TORTEZA.SysMessagingItems;
     using TORTEZA.MailExaminerCommon;
-    using TORTEZA.MessagingHelper.ListView;
-    using TORTEZA.MessagingHelper.DataTableBinder;
     using TORTEZA.MessagingHelper;
-    using TORTEZA.SysWriterCommon;
     using TORTEZA.Reader;
     using TORTEZA.Reader.Reader2;
     using TORTEZA.WriterManager;

@@ -5,9 +5,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using TORTEZA.SysMessagingDLL;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysEMLReader.MailReader;
 
 using RalneLio.Tools.OutlookComponent;
 using Logger;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Reader;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.SysMessagingItems;
 using System.Drawing;

@@ -8,11 +8,7 @@ using System.Runtime.CompilerServices;
 using SysMailPreviewControl = GalneVan.Widgets.SysMessagingPreviewList.TabControls.SysMailPreviewTabControl;
 using SysMVPCommon = GalneVan.Tools.SysMVPCommon;
 using SysView = GalneVan.Widgets.SysMessagingPreviewList;
-using SysPreviewControls = GalneVan.Widgets.SysPreviewControls;
 
-using Common = DXLToMSGConverter.Common;
-using TORTEZA = CDTCORE;
-using Logger = SysLocalLibrary.Logger;
 
 
 namespace RalneLio.Tools.OutlookComponent
@@ -619,6 +615,7 @@ namespace RalneLio.Tools.OutlookComponent
                 m_objCreatParam.ShortFolderPath = p_FolderPath;
                 m_objCreatParam.TempStorageFolderPath = UserInput.TempEmlPath;
                 m_objCreatParam.DestinationFolderPath = "";
+                m_MailsDT = UserInput.GetDataTable("MailsViewUserControl");
 
                 m_objDXLManager.GetFolderItems(m_objCreatParam);
             }

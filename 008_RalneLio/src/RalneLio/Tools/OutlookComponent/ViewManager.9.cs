@@ -25,6 +25,35 @@ namespace RalneLio.Tools.OutlookComponent
         delegate object m_GetFolderFromTreeView(FolderID p_FolderIDObj, string p_FilePath);
        delegate void m_RefreshUsrCtrl();
         delegate void m_SetProgressDel(int p_Percent);
+        delegate IView[] m_DisplayViewDel(string[] p_ViewNames, bool p_LoadInWindow);
+
+        /// <summary>
+        /// Returns the named views in the order asked, creating and registering each one that
+        /// ViewDict does not hold yet. With p_LoadInWindow a new view is placed by the window in the
+        /// container its NavigationInfoAttribute names. Runs on the window's thread.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static IView[] DisplayView(string[] p_ViewNames, bool p_LoadInWindow)
+        {
+            if (OutlookStyleUIObj != null && OutlookStyleUIObj.InvokeRequired)
+            {
+                return (IView[])OutlookStyleUIObj.Invoke(new m_DisplayViewDel(DisplayView), new object[] { p_ViewNames, p_LoadInWindow });
+            }
+            IView[] l_arrViews = new IView[p_ViewNames.Length];
+            for (int i = 0; i < p_ViewNames.Length; i++)
+            {
+                if (!ViewDict.TryGetValue(p_ViewNames[i], out l_arrViews[i]))
+                {
+                    l_arrViews[i] = GetViewObject(p_ViewNames[i]);
+                    ViewDict.Add(p_ViewNames[i], l_arrViews[i]);
+                    if (p_LoadInWindow && OutlookStyleUIObj != null)
+                    {
+                        new LoadView(OutlookStyleUIObj.LoadView)(AttrManagerObj.GetViewAttributes(l_arrViews[i]), l_arrViews[i]);
+                    }
+                }
+            }
+            return l_arrViews;
+        }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]

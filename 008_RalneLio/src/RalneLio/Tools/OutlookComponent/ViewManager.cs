@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using AWDataController;
-using GalneVan.Tools.SysFile;
 using GalneVan.Tools.SysMVPCommon;
 using GalneVan.Tools;
 using GalneVan.Widgets.SysMessagingPreviewList;
@@ -15,23 +13,17 @@ using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Writer;
-using AlriNex.IWriterCommon;
-using DataManager;
 using System.Collections;
 using System.Windows.Forms;
 using SysPreviewControls.UserControls.Contacts;
 using SysPreviewControls.UserControls;
 using SysPreviewControls.UserControls.Journal;
 using SysPreviewControls.UserControls.Task;
-using GalneVan.Controller.SysMessagingPreviewList;
-using TORTEZA.SQLLiteDatabase;
-using TORTEZA.FrameworkComponents;
 using System.Data;
 using System.IO;
-using TORTEZA.OutlookComponent;
-using TORTEZA.Writer.Extended;
 using Chilkat;
 using TORTEZA.DXLReaderEngine;
+using CreateParams = TORTEZA.Writer.CreateParams;
 using System.Drawing;
 
 namespace RalneLio.Tools.OutlookComponent
@@ -151,7 +143,7 @@ namespace RalneLio.Tools.OutlookComponent
                 // snapshot kept for this folder path. Dictionary.Add throws on a path that is
                 // already present; the catch below logs it, and the view is then not refreshed for
                 // that call.
-                m_DicForScannedFolderMaintainer.Add(p_strFolderScannedPath, m_MailsDT.Copy());
+                m_DicForScannedFolderMaintainer[p_strFolderScannedPath] = m_MailsDT.Copy();
 
                 // During export the table is only stored, and the mail list view is left as it is;
                 // outside export the live table is shown.
@@ -185,14 +177,14 @@ namespace RalneLio.Tools.OutlookComponent
                     {
                         MailManipulator objMailManipulator = new MailManipulator();
                         objMailManipulator.convertEmailItemToEml(ref objEmailMsgItem, objEmailMsgItem.m_strEMLFilePath,
-                                   AWDataController.UserInput.TempFolderPath);
+                                   UserInput.TempFolderPath);
                     }
                 }
 
                 // The table is created on the first item and reused for every later item.
                 if (m_MailsDT == null)
                 {
-                    m_MailsDT = AWDataController.UserInput.GetDataTable("MailsViewUserControl");
+                    m_MailsDT = UserInput.GetDataTable("MailsViewUserControl");
                 }
 
                 // If the EML still does not exist, the row below is built from the values the Mail
