@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 
 namespace TORTEZA.ADExchangeManager
 {
@@ -161,8 +162,9 @@ namespace TORTEZA.ADExchangeManager
         /// </summary>
         public class LDAP
         {
-            public const string LDAP_PROTOCOL = "LDAP://";
-            public const string LDAP_ROOTDSE_PATH = "LDAP://rootDSE";
+            // The directory's paths come from the application's settings when it names them (e.g. "LDAP://server:port/").
+            public static readonly string LDAP_PROTOCOL = ConfigurationManager.AppSettings["LDAP_PROTOCOL"] ?? "LDAP://";
+            public static readonly string LDAP_ROOTDSE_PATH = ConfigurationManager.AppSettings["LDAP_ROOTDSE_PATH"] ?? "LDAP://rootDSE";
         }
     }
 }
