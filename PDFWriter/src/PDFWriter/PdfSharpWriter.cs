@@ -252,7 +252,9 @@ namespace PDFWriter
         /// </summary>
         static XImage LoadFadedImage(string p_strPath, float p_fOpacity)
         {
-            using (Bitmap l_objSource = new Bitmap(p_strPath))
+            // Read through File, which takes the program's backslash paths under Mono's MONO_IOMAP;
+            // GDI+ opening the file by name does not.
+            using (Bitmap l_objSource = new Bitmap(new MemoryStream(File.ReadAllBytes(p_strPath))))
             using (Bitmap l_objFaded = new Bitmap(l_objSource.Width, l_objSource.Height, PixelFormat.Format32bppArgb))
             {
                 using (Graphics l_objGraphics = Graphics.FromImage(l_objFaded))

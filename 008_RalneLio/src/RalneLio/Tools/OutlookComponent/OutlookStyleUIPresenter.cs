@@ -1117,14 +1117,16 @@ namespace RalneLio.Tools.OutlookComponent
 
                 ViewManager.m_ExpStopFlag = false;
                 m_ExpProgressObj.Close();
-                m_ExpProgressObj.Dispose();
-                m_ExpProgressObj = null;
                 // The completion message appears only when the user did not stop the export; a
                 // stopped run closes the dialog without it.
                 if (l_IsExpStop == false)
                 {
                     OutlookStyleUIObj.ShowMessage(Common.Message.EXPORT_COMPLETE, PrinoVex.Gadgets.Choice.OK, PrinoVex.Gadgets.IconType.MessageBoxIcon_Information);
                 }
+                // Disposed after the message: under Mono, a dialog disposed inside its own modal
+                // loop makes the message box return unseen and its ShowDialog never return.
+                m_ExpProgressObj.Dispose();
+                m_ExpProgressObj = null;
             }
             catch (Exception exe)
             {

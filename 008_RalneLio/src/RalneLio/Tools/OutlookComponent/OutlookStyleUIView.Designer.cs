@@ -132,6 +132,7 @@ namespace RalneLio.Tools.OutlookComponent
             // 
             this.exportToolStripMenuItem.Name = "exportToolStripMenuItem";
             this.exportToolStripMenuItem.Text = "exportToolStripMenuItem";
+            this.exportToolStripMenuItem.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
             // 
             // toolStrpMnuItem_Close
             // 
@@ -200,6 +201,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripBtn_Export.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Export.Name = "toolStripBtn_Export";
             this.toolStripBtn_Export.Text = "toolStripBtn_Export";
+            this.toolStripBtn_Export.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
             // 
             // toolStripBtn_Activate
             // 
@@ -246,6 +248,7 @@ namespace RalneLio.Tools.OutlookComponent
             // 
             this.exportItemToolStripMenuItem.Name = "exportItemToolStripMenuItem";
             this.exportItemToolStripMenuItem.Text = "Export";
+            this.exportItemToolStripMenuItem.Click += new System.EventHandler(this.exportItemToolStripMenuItem_Click);
             // 
             // splitContainer_Main
             // 

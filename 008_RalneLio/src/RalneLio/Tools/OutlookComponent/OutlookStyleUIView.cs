@@ -131,6 +131,31 @@ namespace RalneLio.Tools.OutlookComponent
         }
         #endregion
 
+        #region Export
+        /// <summary>
+        /// Export (menu and toolbar): the mails checked in the list or, when none is checked, the
+        /// folders checked in the folder explorer, scanned first if they were never clicked.
+        /// </summary>
+        private void exportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (m_objPresenter.IsItemsSelected())
+            {
+                m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpAllSelectedItem, null);
+                return;
+            }
+            m_objPresenter.ProcessTheCheckedFolderInExplorerView();
+            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpFolders, null);
+        }
+
+        /// <summary>
+        /// Export in the list's context menu: the item that was right-clicked.
+        /// </summary>
+        private void exportItemToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpCurrentItem, m_objContextItem);
+        }
+        #endregion
+
         #region Members for the presenter and ViewManager
         internal DialogResult ShowMessage(string p_strMessage, Choice p_Choice, IconType p_IconType)
         {

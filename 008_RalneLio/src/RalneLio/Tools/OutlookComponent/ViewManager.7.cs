@@ -613,6 +613,9 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
+                // A DXL row carries its .eml path, not a reader's item id: it goes out as the row
+                // of the mail list with that path (IsItemsSelected reads the list into m_MailsDT).
+                if (p_ExpInfoObj.ExportItem is string) { IsItemsSelected(); ExportAllSelectedItems(p_ExpInfoObj); return; }
                 string strFolderID = string.Empty;
                 Folder f_ExpFolder = null;
                 string f_strReaderID = string.Empty;

@@ -146,14 +146,14 @@ namespace RalneLio.Tools.OutlookComponent
                         // The trial limit counts items actually exported in this call, not rows
                         // visited. Unticked rows and failed EML copies do not count, so up to ten
                         // exported items are allowed per run.
-                        if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && count == 10)
+                        if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && count == 10 || m_ExpStopFlag)
                         {
                             break;
                         }
                         // A "Select All" value that Convert.ToBoolean cannot convert throws. The
                         // outer catch then logs it and stops the whole run, and items already
                         // written stay written.
-                        if (Convert.ToBoolean(m_MailsDT.Rows[RowCounter]["Select All"]))
+                        if (p_ExpInfoObj.ExportItem is string ? p_ExpInfoObj.ExportItem.Equals(m_MailsDT.Rows[RowCounter]["Tag"]) : Convert.ToBoolean(m_MailsDT.Rows[RowCounter]["Select All"]))
                         {
                             OutlookStyleUIObj.UpdateFolderNmInExpPrg(Common.m_strFolderNameForExport);
                             CreateParamsObj = new TORTEZA.Writer.CreateParams();
@@ -206,7 +206,7 @@ namespace RalneLio.Tools.OutlookComponent
                             // The file name is built only after Subject, From, Sent, Received and
                             // To are filled in. These fields are filled first so that the naming
                             // convention can draw on them.
-                            CreateParamsObj.DestinationFileNameWithoutExtension = GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail);
+                            CreateParamsObj.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail));
                             ((GenericMessageItem)_objTmpMail).m_objIPMClassType = IPMClassType.Note;
                             // The "Tag" column carries the path of the scanned EML file for the
                             // row. Both the EML copy and the writer read the message from it.
@@ -382,6 +382,7 @@ namespace RalneLio.Tools.OutlookComponent
                 // export ten items from each folder.
                 foreach (string strFolderName in m_objCheckedFolderListForExport)
                 {
+                    if (m_ExpStopFlag) break;
                     OutlookStyleUIObj.UpdateFolderNmInExpPrg(strFolderName);
                     #region whenChecked
                     // Folders already scanned use their stored table. Other folders are scanned
@@ -416,7 +417,7 @@ namespace RalneLio.Tools.OutlookComponent
                             m_ItemNameForNamingCon = 0;
                             for (int RowCounter = 0; RowCounter < objTargetDT.Rows.Count; RowCounter++)
                             {
-                                if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && ijkCount == 10)
+                                if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && ijkCount == 10 || m_ExpStopFlag)
                                 {
                                     break;
                                 }
@@ -461,7 +462,7 @@ namespace RalneLio.Tools.OutlookComponent
                                 _objTmpMail.SentOn = Convert.ToDateTime(objTargetDT.Rows[RowCounter]["Sent"]);
                                 _objTmpMail.ReceivedDateTime = Convert.ToDateTime(objTargetDT.Rows[RowCounter]["Received"]);
                                 _objTmpMail.To = objTargetDT.Rows[RowCounter]["To"].ToString();
-                                CreateParamsObj.DestinationFileNameWithoutExtension = GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail);
+                                CreateParamsObj.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail));
                                 ((GenericMessageItem)_objTmpMail).m_objIPMClassType = IPMClassType.Note;
                                 _objTmpMail.m_strEMLFilePath = objTargetDT.Rows[RowCounter]["Tag"].ToString();
                                 CreateParamsObj.objGenericMsgItem = _objTmpMail;
@@ -526,7 +527,7 @@ namespace RalneLio.Tools.OutlookComponent
                             m_ItemNameForNamingCon = 0;
                             for (int RowCounter = 0; RowCounter < objTargetDT.Rows.Count; RowCounter++)
                             {
-                                if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && ijkCount == 10)
+                                if (!(PrinoVex.Gadgets.Util.IsFullVersion()) && ijkCount == 10 || m_ExpStopFlag)
                                 {
                                     break;
                                 }
@@ -571,7 +572,7 @@ namespace RalneLio.Tools.OutlookComponent
                                 _objTmpMail.SentOn = Convert.ToDateTime(objTargetDT.Rows[RowCounter]["Sent"]);
                                 _objTmpMail.ReceivedDateTime = Convert.ToDateTime(objTargetDT.Rows[RowCounter]["Received"]);
                                 _objTmpMail.To = objTargetDT.Rows[RowCounter]["To"].ToString();
-                                CreateParamsObj.DestinationFileNameWithoutExtension = GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail);
+                                CreateParamsObj.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(GetFileNameFromNamingConvention(p_ExpInfoObj.NameConv, _objTmpMail));
                                 ((GenericMessageItem)_objTmpMail).m_objIPMClassType = IPMClassType.Note;
                                 _objTmpMail.m_strEMLFilePath = objTargetDT.Rows[RowCounter]["Tag"].ToString();
                                 CreateParamsObj.objGenericMsgItem = _objTmpMail;
@@ -637,7 +638,7 @@ namespace RalneLio.Tools.OutlookComponent
                         // Example: checked "C:\Data\Inbox" and path "C:\Data\Inbox\Sub" give
                         // "\Inbox\Sub". Replace acts on every occurrence of the matched text, not
                         // only the first.
-                        string_to_return = p_strFullPath.Replace(item, "\\" + src.Name);
+                        string_to_return = p_strFullPath.Replace(item, "\\" + src.Name).Replace(Path.DirectorySeparatorChar, '\\');
                         indexOfLeastLengthIntrmPth = item.Length;
                         isSuccess = true;
                     }

@@ -150,6 +150,8 @@ namespace RalneLio.Tools.OutlookComponent
                 if (!ExportFlag)
                 {
                     AssignDataTable(FolderType.Mail, m_MailsDT);
+                    // The folder whose mails the list shows: an export of checked mails reads it.
+                    Common.m_strFolderNameForExport = p_strFolderScannedPath;
                 }
             }
             catch (Exception ex)
