@@ -18,6 +18,8 @@ namespace Tests.App
     /// </summary>
     public class MainWindowFixture : IDisposable
     {
+        // One window for all window tests: ViewManager keeps the views of the first one.
+        public const string COLLECTION = "MainWindow";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "apptest_" + Guid.NewGuid().ToString("N"));
         public readonly OutlookStyleUIView View;
 
@@ -67,7 +69,13 @@ namespace Tests.App
         }
     }
 
-    public class MainWindowTests : IClassFixture<MainWindowFixture>
+    [CollectionDefinition(MainWindowFixture.COLLECTION)]
+    public class MainWindowCollection : ICollectionFixture<MainWindowFixture>
+    {
+    }
+
+    [Collection(MainWindowFixture.COLLECTION)]
+    public class MainWindowTests
     {
         private readonly MainWindowFixture m_Fixture;
 

@@ -27,6 +27,8 @@ namespace TORTEZA.DXLReaderEngine
 
         public event Item_Found eItemFound;
         public event Folder_Completion eFolderComplition;
+        // The share of the documents read, as a reader's scan reports it.
+        public event TORTEZA.Reader.UpdatePercentage eGetPercentage;
 
         #endregion
 
@@ -44,6 +46,9 @@ namespace TORTEZA.DXLReaderEngine
         private static readonly Regex NAME_AND_ADDRESS = new Regex(@"^\s*""?(.*?)""?\s*<([^>]*)>\s*$");
 
         private Logger.ExceptionLogger m_objLogger;
+        // Set by StopProcess from another thread; the running scan stops before its next document.
+        private volatile bool m_bStopRequested;
+        private int m_iPercentage;
 
         #endregion
 
@@ -66,6 +71,8 @@ namespace TORTEZA.DXLReaderEngine
         {
             int iItemCount = 0;
             string strFolderPath = p_objParams.ShortFolderPath;
+            m_bStopRequested = false;
+            m_iPercentage = 0;
 
             try
             {
@@ -74,11 +81,13 @@ namespace TORTEZA.DXLReaderEngine
                     Directory.CreateDirectory(p_objParams.TempStorageFolderPath);
                 }
 
-                foreach (string strFile in GetDxlFiles(strFolderPath))
+                List<string> lstFiles = GetDxlFiles(strFolderPath);
+                foreach (string strFile in lstFiles)
                 {
+                    if (m_bStopRequested) break;
                     try
                     {
-                        iItemCount += ReadDxlFile(strFile, p_objParams.TempStorageFolderPath);
+                        iItemCount += ReadDxlFile(strFile, p_objParams.TempStorageFolderPath, lstFiles.IndexOf(strFile), lstFiles.Count);
                     }
                     catch (Exception ex)
                     {
@@ -96,6 +105,15 @@ namespace TORTEZA.DXLReaderEngine
             {
                 eFolderComplition(strFolderPath, iItemCount);
             }
+        }
+
+        /// <summary>
+        /// Ends the running GetFolderItems before its next document: the mails raised so far stay,
+        /// and eFolderComplition still comes with their count.
+        /// </summary>
+        public void StopProcess()
+        {
+            m_bStopRequested = true;
         }
 
         #endregion
@@ -130,7 +148,7 @@ namespace TORTEZA.DXLReaderEngine
         /// <summary>
         /// Loads one DXL file and raises eItemFound for each of its mail documents.
         /// </summary>
-        private int ReadDxlFile(string p_strFilePath, string p_strTempFolder)
+        private int ReadDxlFile(string p_strFilePath, string p_strTempFolder, int p_iFileIndex, int p_iFileCount)
         {
             XmlDocument objXml = new XmlDocument();
             // Spaces between runs of a paragraph are body text.
@@ -148,8 +166,10 @@ namespace TORTEZA.DXLReaderEngine
             int iMailCount = 0;
             string strFileKey = Path.GetFullPath(p_strFilePath) + "|" + File.GetLastWriteTimeUtc(p_strFilePath).Ticks;
 
-            foreach (XmlElement objDocument in objXml.SelectNodes("//*[local-name()='document']"))
+            XmlNodeList lstDocuments = objXml.SelectNodes("//*[local-name()='document']");
+            foreach (XmlElement objDocument in lstDocuments)
             {
+                if (m_bStopRequested) break;
                 Mail objMail = null;
                 try
                 {
@@ -168,6 +188,12 @@ namespace TORTEZA.DXLReaderEngine
                     objMail = null;
                 }
                 iDocIndex++;
+                int iPercentage = (p_iFileIndex * 100 + iDocIndex * 100 / lstDocuments.Count) / p_iFileCount;
+                if (iPercentage != m_iPercentage && eGetPercentage != null)
+                {
+                    m_iPercentage = iPercentage;
+                    eGetPercentage(iPercentage);
+                }
 
                 if (objMail != null)
                 {

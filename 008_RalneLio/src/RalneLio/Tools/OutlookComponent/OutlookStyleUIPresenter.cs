@@ -20,7 +20,7 @@ namespace RalneLio.Tools.OutlookComponent
         private OutlookStyleUIView OutlookStyleUIObj = null; 
         private static ExceptionLogger LogObj = null;
         private static int AddedFileCnt = 0;
-        private List<string> m_FilePaths = null;
+        internal List<string> m_FilePaths = null;
         internal BackgroundWorker ScanBakGrndWorkr;
         private ScanProgressView m_ScanProgressObj;
         private ExportProgressView m_ExpProgressObj;
@@ -105,6 +105,8 @@ namespace RalneLio.Tools.OutlookComponent
             {
                 OutlookStyleUIObj.ExpandAllTrees();
                 OutlookStyleUIObj.folderView.Enabled = true;
+                // The scan of an added file ends: its dialog closes.
+                if (m_ScanProgressObj != null) m_ScanProgressObj.Close();
             }
             catch (Exception exe)
             {
@@ -529,9 +531,7 @@ namespace RalneLio.Tools.OutlookComponent
                     // gives "1" and 1,023 bytes gives "0".
                     string l_SizeInKB = Convert.ToString(l_objFileInfo.Length / 1024);
 
-                    // The scan progress dialog is created only once and reused for later files. It
-                    // keeps the file path it was first built with.
-                    if (m_ScanProgressObj == null)
+                    // A scan progress dialog for each file: it shows and stops the file it is built with.
                     {
                         m_ScanProgressObj = new ScanProgressView(l_objAddFileView.SelectedFilePath); //To Make the Scan Form.
 
@@ -550,9 +550,9 @@ namespace RalneLio.Tools.OutlookComponent
                         ScanBakGrndWorkr.ProgressChanged += new ProgressChangedEventHandler(ScanBakGrndWorkr_ProgressChanged);
                     }
                     // The scan starts before the modal progress dialog is shown, so progress
-                    // reports can reach the dialog while ShowDialog blocks the UI thread. No
-                    // argument is passed here.
-                    ScanBakGrndWorkr.RunWorkerAsync();
+                    // reports can reach the dialog while ShowDialog blocks the UI thread. The file is
+                    // the argument that DoWork scans.
+                    ScanBakGrndWorkr.RunWorkerAsync(l_objAddFileView.SelectedFilePath);
 
                     // ShowDialog blocks the caller until the scan dialog is closed.
                     m_ScanProgressObj.ShowDialog();

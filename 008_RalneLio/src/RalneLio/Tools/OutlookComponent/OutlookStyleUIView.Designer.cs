@@ -127,6 +127,7 @@ namespace RalneLio.Tools.OutlookComponent
             // 
             this.addFileToolStripMenuItem.Name = "addFileToolStripMenuItem";
             this.addFileToolStripMenuItem.Text = "addFileToolStripMenuItem";
+            this.addFileToolStripMenuItem.Click += new System.EventHandler(this.addFile_Click);
             // 
             // exportToolStripMenuItem
             // 
@@ -137,41 +138,49 @@ namespace RalneLio.Tools.OutlookComponent
             // 
             this.toolStrpMnuItem_Close.Name = "toolStrpMnuItem_Close";
             this.toolStrpMnuItem_Close.Text = "toolStrpMnuItem_Close";
+            this.toolStrpMnuItem_Close.Click += new System.EventHandler(this.closeFile_Click);
             // 
             // exitToolStripMenuItem
             // 
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Text = "exitToolStripMenuItem";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exit_Click);
             // 
             // helpContentsToolStripMenuItem
             // 
             this.helpContentsToolStripMenuItem.Name = "helpContentsToolStripMenuItem";
             this.helpContentsToolStripMenuItem.Text = "helpContentsToolStripMenuItem";
+            this.helpContentsToolStripMenuItem.Click += new System.EventHandler(this.helpContentsToolStripMenuItem_Click);
             // 
             // aboutUsToolStripMenuItem
             // 
             this.aboutUsToolStripMenuItem.Name = "aboutUsToolStripMenuItem";
             this.aboutUsToolStripMenuItem.Text = "aboutUsToolStripMenuItem";
+            this.aboutUsToolStripMenuItem.Click += new System.EventHandler(this.aboutUsToolStripMenuItem_Click);
             // 
             // activateToolStripMenuItem
             // 
             this.activateToolStripMenuItem.Name = "activateToolStripMenuItem";
             this.activateToolStripMenuItem.Text = "activateToolStripMenuItem";
+            this.activateToolStripMenuItem.Click += new System.EventHandler(this.activate_Click);
             // 
             // toolStrpMnuItem_Buy
             // 
             this.toolStrpMnuItem_Buy.Name = "toolStrpMnuItem_Buy";
             this.toolStrpMnuItem_Buy.Text = "toolStrpMnuItem_Buy";
+            this.toolStrpMnuItem_Buy.Click += new System.EventHandler(this.buy_Click);
             // 
             // horizontalToolStripMenuItem
             // 
             this.horizontalToolStripMenuItem.Name = "horizontalToolStripMenuItem";
             this.horizontalToolStripMenuItem.Text = "horizontalToolStripMenuItem";
+            this.horizontalToolStripMenuItem.Click += new System.EventHandler(this.horizontalToolStripMenuItem_Click);
             // 
             // verticalToolStripMenuItem
             // 
             this.verticalToolStripMenuItem.Name = "verticalToolStripMenuItem";
             this.verticalToolStripMenuItem.Text = "verticalToolStripMenuItem";
+            this.verticalToolStripMenuItem.Click += new System.EventHandler(this.verticalToolStripMenuItem_Click);
             this.toolStrpMnuItem_Close.Enabled = false;
             // 
             // toolStrip
@@ -194,6 +203,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripBtn_AddFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_AddFile.Name = "toolStripBtn_AddFile";
             this.toolStripBtn_AddFile.Text = "toolStripBtn_AddFile";
+            this.toolStripBtn_AddFile.Click += new System.EventHandler(this.addFile_Click);
             // 
             // toolStripBtn_Export
             // 
@@ -206,24 +216,28 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripBtn_Activate.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Activate.Name = "toolStripBtn_Activate";
             this.toolStripBtn_Activate.Text = "toolStripBtn_Activate";
+            this.toolStripBtn_Activate.Click += new System.EventHandler(this.activate_Click);
             // 
             // toolStrpBtn_Close
             // 
             this.toolStrpBtn_Close.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStrpBtn_Close.Name = "toolStrpBtn_Close";
             this.toolStrpBtn_Close.Text = "toolStrpBtn_Close";
+            this.toolStrpBtn_Close.Click += new System.EventHandler(this.closeFile_Click);
             // 
             // toolStripBtn_Exit
             // 
             this.toolStripBtn_Exit.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Exit.Name = "toolStripBtn_Exit";
             this.toolStripBtn_Exit.Text = "toolStripBtn_Exit";
+            this.toolStripBtn_Exit.Click += new System.EventHandler(this.exit_Click);
             // 
             // toolStrpBtn_Buy
             // 
             this.toolStrpBtn_Buy.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.toolStrpBtn_Buy.Name = "toolStrpBtn_Buy";
             this.toolStrpBtn_Buy.Text = "toolStrpBtn_Buy";
+            this.toolStrpBtn_Buy.Click += new System.EventHandler(this.buy_Click);
             this.toolStrpBtn_Close.Enabled = false;
             // 
             // toolStripDropDownButton

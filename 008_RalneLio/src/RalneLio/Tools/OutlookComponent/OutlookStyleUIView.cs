@@ -131,6 +131,67 @@ namespace RalneLio.Tools.OutlookComponent
         }
         #endregion
 
+        #region Menu and toolbar
+        private void addFile_Click(object sender, EventArgs e)
+        {
+            m_objPresenter.addFileToolStripMenuItem_Click();
+        }
+
+        /// <summary>
+        /// Closes the last added file; Close stays enabled while files remain.
+        /// </summary>
+        private void closeFile_Click(object sender, EventArgs e)
+        {
+            m_objPresenter.RemoveFileInfoFrmDtStruct(m_objPresenter.m_FilePaths[m_objPresenter.m_FilePaths.Count - 1]);
+            toolStrpBtn_CloseEnable = toolStrpMnuItem_CloseEnable = m_objPresenter.m_FilePaths.Count > 0;
+        }
+
+        private void exit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void horizontalToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            splitContainer_View.Orientation = Orientation.Horizontal;
+        }
+
+        private void verticalToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            splitContainer_View.Orientation = Orientation.Vertical;
+        }
+
+        private void aboutUsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowMessage(Common.Strings.Company + Environment.NewLine + Common.Strings.Product + Environment.NewLine + "Version " + Common.Strings.Version, Choice.OK, IconType.MessageBoxIcon_Information);
+        }
+
+        private void helpContentsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(Common.Strings.ProductWebsite);
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError(CLASS_NAME, "helpContentsToolStripMenuItem_Click", ex);
+            }
+        }
+
+        private void buy_Click(object sender, EventArgs e)
+        {
+            new View.ViewerProView().Show(this);
+        }
+
+        /// <summary>
+        /// No licence can be made or accepted here: the licence text is shown and the demo stays.
+        /// </summary>
+        private void activate_Click(object sender, EventArgs e)
+        {
+            Util.ShowAlert(MailExaminer.Classes.MessageClassLic.HeaderCaption, MailExaminer.Classes.MessageClassLic.FailingMessage, Choice.OK);
+        }
+        #endregion
+
         #region Members for the presenter and ViewManager
         internal DialogResult ShowMessage(string p_strMessage, Choice p_Choice, IconType p_IconType)
         {

@@ -795,6 +795,13 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
+                // A file that no reader scans was read by the DXL scan: its mails are the ones shown
+                // if it was the last one scanned.
+                if (!m_FilePath_ReaderObj.ContainsKey(p_FilePath))
+                {
+                    if (m_objCreatParam.ShortFolderPath == p_FilePath) ClearUserControls();
+                    return;
+                }
                 // The reader ID must be read before the path entry is removed, because it is
                 // looked up through that entry. Every other map is keyed by this ID.
                 string ReaderID = ((IReader)m_FilePath_ReaderObj[p_FilePath]).m_ReaderGuid.ToString();

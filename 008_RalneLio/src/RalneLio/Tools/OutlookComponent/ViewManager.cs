@@ -119,6 +119,8 @@ namespace RalneLio.Tools.OutlookComponent
                 // event reaches one handler.
                 m_objDXLManager.eItemFound += new DXLManager.Item_Found(m_objDXLManager_eItemFound);
                 m_objDXLManager.eFolderComplition += new DXLManager.Folder_Completion(m_objDXLManager_eFolderComplition);
+                // The DXL scan's percentage goes to the scan dialog as a reader's does.
+                m_objDXLManager.eGetPercentage += new UpdatePercentage(p_IReaderObj_eGetPercentage);
                 m_objCreatParam = new CreateParams();
             }
             catch (Exception ex)

@@ -91,7 +91,15 @@ namespace RalneLio.Tools.OutlookComponent.View
         {
             // The page is taken from the picture box's Tag, not the form's Tag, and is always
             // opened in Internet Explorer.
-            Process.Start("IEXPLORE.EXE", sysPictureBoxPro.Tag.ToString());
+            try
+            {
+                Process.Start("IEXPLORE.EXE", sysPictureBoxPro.Tag.ToString());
+            }
+            catch (Exception ex)
+            {
+                // No such browser on this machine: logged, and the program goes on.
+                new Logger.ExceptionLogger("ViewerProView").LogError("ViewerProView", "sysPictureBoxPro_Click", ex);
+            }
             // Disposing closes the prompt as soon as the page is launched.
             this.Dispose();
         }
