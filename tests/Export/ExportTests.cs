@@ -20,24 +20,6 @@ using Xunit;
 namespace Tests.Export
 {
     /// <summary>
-    /// The main window of MainWindowFixture, plus a folder C holding mailbox.dxl's two mails and a
-    /// memo whose subject has a '/', which no file name can hold.
-    /// </summary>
-    public class ExportFixture : MainWindowFixture
-    {
-        public ExportFixture()
-        {
-            // The program's App.config names the edition; the export options are laid out by it.
-            Common.Strings.Product = "DXL To Outlook Converter";
-            string l_strData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Dxl");
-            Directory.CreateDirectory(Path.Combine(Root, "C"));
-            File.Copy(Path.Combine(l_strData, "mailbox.dxl"), Path.Combine(Root, "C", "mailbox.dxl"));
-            File.WriteAllText(Path.Combine(Root, "C", "memo.dxl"), File.ReadAllText(Path.Combine(l_strData, "memo_recipients.dxl"))
-                .Replace("Team lunch &amp; plans", "Lunch 12/1 &amp; plans").Replace("20231130T180000,00-05", "20231130T120000,00Z"));
-        }
-    }
-
-    /// <summary>
     /// Plays the user at the dialogs an export opens, from a timer on the window's thread: the
     /// export options get the test's settings and Export (and Cancel when they stay open), message
     /// boxes are read and closed. While it lives it is also the thread's SynchronizationContext,
@@ -54,17 +36,18 @@ namespace Tests.Export
         private readonly Action<ExportOptionView> m_Options;
         private readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer { Interval = 20 };
         private readonly HashSet<Form> m_Seen = new HashSet<Form>();
-        private readonly Control m_Marshal = new Control();
+        private readonly Control m_Marshal;
         private readonly SynchronizationContext m_Previous = Current;
 
         public ExportUser(Action<ExportOptionView> p_Options)
         {
             m_Options = p_Options;
+            // Controls made from here on (the export's too) would put their own context in its place.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            m_Marshal = new Control();
             m_Marshal.CreateControl();
             m_Timer.Tick += delegate { Answer(); };
             m_Timer.Start();
-            // The controls the export creates would put their own context in its place.
-            WindowsFormsSynchronizationContext.AutoInstall = false;
             SetSynchronizationContext(this);
         }
 
@@ -145,23 +128,36 @@ namespace Tests.Export
     /// <summary>
     /// The export jobs as the window runs them: its Export button and the list's context menu,
     /// through the presenter and ViewManager, with the writers of XML\Writer.xml; in the demo
-    /// limits (Util.IsFullVersion() is false).
+    /// limits (Util.IsFullVersion() is false). Beside the window's folders A and B, a folder C holds
+    /// mailbox.dxl's two mails and a memo whose subject has a '/', which no file name can hold.
     /// </summary>
-    public class ExportTests : IClassFixture<ExportFixture>, IDisposable
+    [Collection(MainWindowFixture.COLLECTION)]
+    public class ExportTests : IDisposable
     {
-        private readonly ExportFixture m_Fixture;
-        private readonly string m_strDest;
+        private readonly MainWindowFixture m_Fixture;
+        private readonly string m_strDest = Path.Combine(Path.GetTempPath(), "exporttest_" + Guid.NewGuid().ToString("N"));
+        private readonly string m_strProduct = Common.Strings.Product;
 
-        public ExportTests(ExportFixture p_Fixture)
+        public ExportTests(MainWindowFixture p_Fixture)
         {
             m_Fixture = p_Fixture;
-            m_strDest = Path.Combine(Path.GetTempPath(), "exporttest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(m_strDest);
+            // The program's App.config names the edition; the export options are laid out by it.
+            Common.Strings.Product = "DXL To Outlook Converter";
+            string l_strC = Path.Combine(m_Fixture.Root, "C");
+            if (Directory.Exists(l_strC))
+                return;
+            string l_strData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Dxl");
+            Directory.CreateDirectory(l_strC);
+            File.Copy(Path.Combine(l_strData, "mailbox.dxl"), Path.Combine(l_strC, "mailbox.dxl"));
+            File.WriteAllText(Path.Combine(l_strC, "memo.dxl"), File.ReadAllText(Path.Combine(l_strData, "memo_recipients.dxl"))
+                .Replace("Team lunch &amp; plans", "Lunch 12/1 &amp; plans").Replace("20231130T180000,00-05", "20231130T120000,00Z"));
         }
 
         public void Dispose()
         {
             ViewManager.m_objCheckedFolderListForExport.Clear();
+            Common.Strings.Product = m_strProduct;
             Directory.Delete(m_strDest, true);
         }
 
