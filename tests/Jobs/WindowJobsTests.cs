@@ -27,6 +27,34 @@ namespace Tests.Jobs
             m_Fixture = p_Fixture;
         }
 
+        /// <summary>
+        /// Posts to the window's own thread, as the program's one UI thread does.
+        /// </summary>
+        private sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control m_Window;
+
+            public WindowContext(Control p_Window)
+            {
+                m_Window = p_Window;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                m_Window.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                m_Window.Invoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return new WindowContext(m_Window);
+            }
+        }
+
         private ToolStripItem ToolbarItem(string p_strName)
         {
             return m_Fixture.View.Controls.OfType<ToolStrip>().Single(t => !(t is MenuStrip)).Items[p_strName];
@@ -44,8 +72,14 @@ namespace Tests.Jobs
         private void AddFile(string p_strFile)
         {
             SynchronizationContext l_OldContext = SynchronizationContext.Current;
+            bool l_bOldAutoInstall = WindowsFormsSynchronizationContext.AutoInstall;
             // The program's UI thread runs a Windows Forms context; the scan worker reports to it.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // Mono's WindowsFormsSynchronizationContext posts through one control made on the
+            // thread that first built a control, here maybe another test collection's thread that
+            // pumps no messages, and each new control (the dialogs) installs it: the window's
+            // thread gets a context of its own, kept while the dialogs are built.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(m_Fixture.View));
             DateTime l_Until = DateTime.Now.AddSeconds(30);
             bool l_ScanDialogLeftOpen = false;
             System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -74,6 +108,7 @@ namespace Tests.Jobs
             finally
             {
                 l_Timer.Dispose();
+                WindowsFormsSynchronizationContext.AutoInstall = l_bOldAutoInstall;
                 SynchronizationContext.SetSynchronizationContext(l_OldContext);
             }
             Assert.False(l_ScanDialogLeftOpen);
