@@ -131,31 +131,6 @@ namespace RalneLio.Tools.OutlookComponent
         }
         #endregion
 
-        #region Export
-        /// <summary>
-        /// Export (menu and toolbar): the mails checked in the list or, when none is checked, the
-        /// folders checked in the folder explorer, scanned first if they were never clicked.
-        /// </summary>
-        private void exportToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (m_objPresenter.IsItemsSelected())
-            {
-                m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpAllSelectedItem, null);
-                return;
-            }
-            m_objPresenter.ProcessTheCheckedFolderInExplorerView();
-            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpFolders, null);
-        }
-
-        /// <summary>
-        /// Export in the list's context menu: the item that was right-clicked.
-        /// </summary>
-        private void exportItemToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpCurrentItem, m_objContextItem);
-        }
-        #endregion
-
         #region Menu and toolbar
         private void addFile_Click(object sender, EventArgs e)
         {
@@ -214,6 +189,31 @@ namespace RalneLio.Tools.OutlookComponent
         private void activate_Click(object sender, EventArgs e)
         {
             Util.ShowAlert(MailExaminer.Classes.MessageClassLic.HeaderCaption, MailExaminer.Classes.MessageClassLic.FailingMessage, Choice.OK);
+        }
+        #endregion
+
+        #region Export
+        /// <summary>
+        /// Export (menu and toolbar): the mails checked in the list or, when none is checked, the
+        /// folders checked in the folder explorer, scanned first if they were never clicked.
+        /// </summary>
+        private void exportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (m_objPresenter.IsItemsSelected())
+            {
+                m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpAllSelectedItem, null);
+                return;
+            }
+            m_objPresenter.ProcessTheCheckedFolderInExplorerView();
+            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpFolders, null);
+        }
+
+        /// <summary>
+        /// Export in the list's context menu: the item that was right-clicked.
+        /// </summary>
+        private void exportItemToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            m_objPresenter.exportToolStripMenuItem_Click(Common.ExportType.ExpCurrentItem, m_objContextItem);
         }
         #endregion
 
