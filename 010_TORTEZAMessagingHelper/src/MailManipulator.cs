@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using MimeKit;
+using MimeKit.Text;
 using RtfPipe;
 using TORTEZA.SysMessagingItems;
 
@@ -53,6 +56,33 @@ namespace TORTEZA.MessagingHelper
         public string convertRTF_To_HTML(string p_strRtf)
         {
             return Rtf.ToHtml(p_strRtf);
+        }
+
+        /// <summary>
+        /// The text of an HTML body: runs of white space as one space, a line break at &lt;br&gt;
+        /// and at the end of a paragraph, division, table row or list item; head, style and
+        /// script left out.
+        /// </summary>
+        public static string convertHTML_To_Text(string p_strHtml)
+        {
+            StringBuilder l_objText = new StringBuilder();
+            HtmlTokenizer l_objTokenizer = new HtmlTokenizer(new StringReader(p_strHtml));
+            HtmlToken l_objToken;
+            bool l_blSkip = false;
+            while (l_objTokenizer.ReadNextToken(out l_objToken))
+            {
+                HtmlTagToken l_objTag = l_objToken as HtmlTagToken;
+                if (l_objTag != null)
+                {
+                    if (l_objTag.Id == HtmlTagId.Head || l_objTag.Id == HtmlTagId.Style || l_objTag.Id == HtmlTagId.Script)
+                        l_blSkip = !l_objTag.IsEndTag;
+                    else if (l_objTag.Id == HtmlTagId.Br || (l_objTag.IsEndTag && (l_objTag.Id == HtmlTagId.P || l_objTag.Id == HtmlTagId.Div || l_objTag.Id == HtmlTagId.TR || l_objTag.Id == HtmlTagId.LI)))
+                        l_objText.Append('\n');
+                }
+                else if (l_objToken is HtmlDataToken && !l_blSkip)
+                    l_objText.Append(Regex.Replace(((HtmlDataToken)l_objToken).Data, @"\s+", " "));
+            }
+            return l_objText.ToString();
         }
 
         private MimeMessage BuildMessage(Mail p_objMail)

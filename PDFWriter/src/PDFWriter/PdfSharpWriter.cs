@@ -4,15 +4,13 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Text;
-using System.Text.RegularExpressions;
 using MimeKit;
-using MimeKit.Text;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.MessagingHelper;
 
 namespace PDFWriter
 {
@@ -122,7 +120,7 @@ namespace PDFWriter
 
                 string l_strBody = l_objMessage.TextBody;
                 if (l_strBody == null && l_objMessage.HtmlBody != null)
-                    l_strBody = HtmlToPlainText(l_objMessage.HtmlBody);
+                    l_strBody = MailManipulator.convertHTML_To_Text(l_objMessage.HtmlBody);
                 WriteField("", l_strBody ?? "", l_objBold, l_objRegular);
 
                 EndPage();
@@ -268,33 +266,6 @@ namespace PDFWriter
                 l_objPng.Position = 0;
                 return XImage.FromStream(l_objPng);
             }
-        }
-
-        /// <summary>
-        /// The text of an HTML body: runs of white space as one space, a line break at &lt;br&gt;
-        /// and at the end of a paragraph, division, table row or list item; head, style and
-        /// script left out.
-        /// </summary>
-        static string HtmlToPlainText(string p_strHtml)
-        {
-            StringBuilder l_objText = new StringBuilder();
-            HtmlTokenizer l_objTokenizer = new HtmlTokenizer(new StringReader(p_strHtml));
-            HtmlToken l_objToken;
-            bool l_blSkip = false;
-            while (l_objTokenizer.ReadNextToken(out l_objToken))
-            {
-                HtmlTagToken l_objTag = l_objToken as HtmlTagToken;
-                if (l_objTag != null)
-                {
-                    if (l_objTag.Id == HtmlTagId.Head || l_objTag.Id == HtmlTagId.Style || l_objTag.Id == HtmlTagId.Script)
-                        l_blSkip = !l_objTag.IsEndTag;
-                    else if (l_objTag.Id == HtmlTagId.Br || (l_objTag.IsEndTag && (l_objTag.Id == HtmlTagId.P || l_objTag.Id == HtmlTagId.Div || l_objTag.Id == HtmlTagId.TR || l_objTag.Id == HtmlTagId.LI)))
-                        l_objText.Append('\n');
-                }
-                else if (l_objToken is HtmlDataToken && !l_blSkip)
-                    l_objText.Append(Regex.Replace(((HtmlDataToken)l_objToken).Data, @"\s+", " "));
-            }
-            return l_objText.ToString();
         }
 
         /// <summary>

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using GalneVan.Tools.SysMVPCommon;
-using HtmlAgilityPack;
 using Logger;
+using TORTEZA.MessagingHelper;
 using TORTEZA.SysMessagingItems;
 
 namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
@@ -110,7 +109,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
                     m_lblBCC.Text = l_Mail.BCC;
                     m_lblSubject.Text = l_Mail.Subject;
                     m_lblDate.Text = l_Mail.SentOn == DateTime.MinValue ? "" : l_Mail.SentOn.ToString();
-                    string l_strBody = string.IsNullOrEmpty(l_Mail.Body) ? HtmlToText(l_Mail.HTMLBody) : l_Mail.Body;
+                    string l_strBody = string.IsNullOrEmpty(l_Mail.Body) ? MailManipulator.convertHTML_To_Text(l_Mail.HTMLBody ?? "").Trim() : l_Mail.Body;
                     m_txtBody.Text = Regex.Replace(l_strBody ?? "", "\r?\n", "\r\n");
                     if (l_Mail.Attachments != null)
                     {
@@ -172,22 +171,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
             if (!string.IsNullOrEmpty(p_Attachment.FileName))
                 return p_Attachment.FileName;
             return Path.GetFileName(p_Attachment.Attachment_Path ?? "");
-        }
-
-        /// <summary>
-        /// The text of an HTML body: scripts and styles dropped, line breaks kept, entities decoded.
-        /// </summary>
-        private static string HtmlToText(string p_strHtml)
-        {
-            if (string.IsNullOrEmpty(p_strHtml))
-                return "";
-            HtmlAgilityPack.HtmlDocument l_Doc = new HtmlAgilityPack.HtmlDocument();
-            l_Doc.LoadHtml(p_strHtml);
-            foreach (HtmlNode l_Node in l_Doc.DocumentNode.Descendants().Where(n => n.Name == "script" || n.Name == "style").ToList())
-                l_Node.Remove();
-            foreach (HtmlNode l_Node in l_Doc.DocumentNode.Descendants().Where(n => n.Name == "br" || n.Name == "p" || n.Name == "div" || n.Name == "tr" || n.Name == "li").ToList())
-                l_Node.ParentNode.InsertAfter(l_Doc.CreateTextNode("\n"), l_Node);
-            return HtmlEntity.DeEntitize(l_Doc.DocumentNode.InnerText).Trim();
         }
 
         private static void AddHeaderRow(TableLayoutPanel p_Panel, string p_strCaption, Label p_Value)
