@@ -24,9 +24,7 @@ namespace TORTEZA.SysMessagingItems
         public string To;
         public string CC;
         public string BCC;
-        public string RequiredAttendees;
         public string OptionalAttendees;
-        public string SenderName;
         public string SenderEmailAddress;
 
         public DateTime Start;
@@ -38,13 +36,9 @@ namespace TORTEZA.SysMessagingItems
         public DateTime CreationTime;
         public DateTime LastModificationTime;
 
-        /// <summary>See OlBusyStatus.</summary>
         public int BusyStatus;
-        /// <summary>See OlSensitivity.</summary>
         public int Sensitivity;
         public int Importance;
-        public int MeetingStatus;
-        public bool IsPrivate;
         public int Size;
 
         public bool ReminderSet;

@@ -7,7 +7,6 @@ namespace TORTEZA.SysMessagingItems
     public class DistListEntry
     {
         public string Name;
-        public string flags;
         public string Type;
         public string EmailID;
         public string EntryID;

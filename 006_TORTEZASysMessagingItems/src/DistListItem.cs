@@ -10,7 +10,6 @@ namespace TORTEZA.SysMessagingItems
 
         public string DLName;
         public string Subject;
-        public string ConversationTopic;
         public string Categories;
         public string Location;
         public string To;

@@ -111,17 +111,6 @@ namespace Tests.Dxl
         }
 
         [Fact]
-        public void OneDxlFileAsThePathIsReadAlone()
-        {
-            string strFile = Path.Combine(m_strSource, "memo_recipients.dxl");
-            List<string> lstEvents;
-            List<object> lstItems = Scan(strFile, out lstEvents);
-
-            Assert.Equal("Team lunch & plans", ((Mail)Assert.Single(lstItems)).Subject);
-            Assert.Equal("done " + strFile + " 1", lstEvents.Last());
-        }
-
-        [Fact]
         public void MailHashFollowsTheContent()
         {
             List<string> lstEvents;

@@ -7,10 +7,10 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Aspose.Email.Mapi;
-using Aspose.Email.Storage.Pst;
+using System.Xml.Linq;
 using GalneVan.Widgets.SysMessagingPreviewList;
 using LogicNP.FolderViewControl;
+using Logger;
 using MimeKit;
 using OpenMcdf;
 using RalneLio.Tools.OutlookComponent;
@@ -205,7 +205,7 @@ namespace Tests.Export
             {
                 byte[] l_arrBytes = new byte[l_Stream.Length];
                 l_Stream.Read(l_arrBytes, 0, l_arrBytes.Length);
-                return Encoding.Unicode.GetString(l_arrBytes);
+                return p_strTag.EndsWith("001F") ? Encoding.Unicode.GetString(l_arrBytes) : Encoding.UTF8.GetString(l_arrBytes);
             }
         }
 
@@ -233,6 +233,8 @@ namespace Tests.Export
             Assert.Equal(new[] { "\"Jane Doe_Acme\"_Re: Q1 report_2024_3_6.msg", "carol@example.org_Lunch 12_1 & plans_2023_11_30.msg", "kim@example.com_Minutes_2024_3_7.msg" }, Files(l_strMsg));
             Assert.Equal("Lunch 12/1 & plans", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "0037001F"));
             Assert.Equal("carol@example.org", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "0C1F001F"));
+            // The demo marks its MSG output with an HTML notice.
+            Assert.Contains("DEMO License", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "10130102"));
 
             // PDF (the PDF edition's layout), in the list's folder (the hierarchy kept), named
             // AutoIncrement.
@@ -254,19 +256,20 @@ namespace Tests.Export
                     string l_strText = string.Join("\n", l_Pdf.GetPages().Select(p => p.Text));
                     Assert.Contains(l_arrSubjects[i], l_strText);
                     Assert.Contains(l_arrSenders[i], l_strText);
+                    // The demo's watermark image.
+                    Assert.NotEmpty(l_Pdf.GetPage(1).GetImages());
                 }
             }
 
-            // PST: one file, the mails in the list's folder.
+            // PST: one file, the mails in the list's folder; Split PST at 2 GB reaches the writer.
             string l_strPst = Path.Combine(m_strDest, "Mails.pst");
-            Export(v => { Set(v, "sysRadioBtn_PST", true); Set(v, "sysTextBox_DestPath", l_strPst); });
-            Assert.True(File.Exists(l_strPst));
-            using (PersonalStorage l_Pst = PersonalStorage.FromFile(l_strPst))
-            {
-                List<MapiMessage> l_Mails = l_Pst.RootFolder.GetSubFolder("C").GetContents();
-                Assert.Equal(l_arrSubjects, l_Mails.Select(m => m.Subject));
-                Assert.Equal(l_arrSenders, l_Mails.Select(m => m.SenderEmailAddress.Trim('"')));
-            }
+            long l_lLogLength = File.Exists(ExceptionLogger.LogFilePath) ? new FileInfo(ExceptionLogger.LogFilePath).Length : 0;
+            Export(v => { Set(v, "sysRadioBtn_PST", true); ExportUser.Field<CheckBox>(v, "sysCheckBoxSplitPST").Checked = true; ExportUser.Field<NumericUpDown>(v, "numericUpDownSplitLimit").Value = 2; Set(v, "sysTextBox_DestPath", l_strPst); });
+            Assert.Contains(" Size limit :- 2" + Environment.NewLine, Encoding.UTF8.GetString(File.ReadAllBytes(ExceptionLogger.LogFilePath).Skip((int)l_lLogLength).ToArray()));
+            // The stand-in's store is plain XML: a Folder element per folder, an Item per mail.
+            XElement[] l_Mails = XDocument.Load(l_strPst).Descendants("Folder").Single(f => (string)f.Attribute("name") == "C").Elements("Item").ToArray();
+            Assert.Equal(l_arrSubjects, l_Mails.Select(m => (string)m.Element("Subject")));
+            Assert.Equal(l_arrSenders, l_Mails.Select(m => ((string)m.Element("Sender").Attribute("address")).Trim('"')));
         }
 
         [Fact]

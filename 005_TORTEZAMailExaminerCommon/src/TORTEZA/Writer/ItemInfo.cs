@@ -27,10 +27,8 @@ namespace TORTEZA.Writer
         public string ErrorMsg;
     }
 
-    /// <summary>A writer went on in a new file: the old name and the new one.</summary>
+    /// <summary>A writer went on in a new file.</summary>
     public class ExportFileInfo
     {
-        public string OriginalFileName;
-        public string ChangedFileName;
     }
 }

@@ -140,12 +140,6 @@ namespace Aspose.Email.Storage.Pst
             return AddItem((MapiMessageItemBase)p_item);
         }
 
-        /// <summary>The items of this folder, each read back as a message.</summary>
-        public List<MapiMessage> GetContents()
-        {
-            return m_items.Select(i => MapiMessage.FromXml(i.Value)).ToList();
-        }
-
         private string AddItem(MapiMessageItemBase p_item)
         {
             if (p_item == null)

@@ -27,6 +27,5 @@ namespace TORTEZA.Writer.SysWriterCommon
         /// <summary>The size at which the output goes on in a new file.</summary>
         public long SizeLimit;
         public string Lic_FilePath;
-        public string filePassword;
     }
 }

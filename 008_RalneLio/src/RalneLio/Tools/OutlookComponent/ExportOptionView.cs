@@ -87,6 +87,16 @@ namespace RalneLio.Tools.OutlookComponent
             set { nameConv = value; }
         }
 
+        internal bool IsSplitPSTSelected
+        {
+            get { return sysCheckBoxSplitPST.Checked; }
+        }
+
+        internal long SplitCount
+        {
+            get { return (long)numericUpDownSplitLimit.Value; }
+        }
+
         #region Resource String Properties
 
         internal string sysTextBoxText

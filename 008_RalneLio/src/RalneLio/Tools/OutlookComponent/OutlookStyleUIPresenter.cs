@@ -106,7 +106,10 @@ namespace RalneLio.Tools.OutlookComponent
                 OutlookStyleUIObj.ExpandAllTrees();
                 OutlookStyleUIObj.folderView.Enabled = true;
                 // The scan of an added file ends: its dialog closes.
-                if (m_ScanProgressObj != null) m_ScanProgressObj.Close();
+                if (m_ScanProgressObj != null)
+                {
+                    m_ScanProgressObj.Close();
+                }
             }
             catch (Exception exe)
             {
@@ -824,6 +827,8 @@ namespace RalneLio.Tools.OutlookComponent
                     objExportInfo.DestFolderPath = Path.GetDirectoryName(l_objExpOptView.DestPath);
                     //Path for generating Log.
                     objExportInfo.ShortFolderPath = objExportInfo.DestFolderPath;
+                    objExportInfo.IsSplitPSTSelected = l_objExpOptView.IsSplitPSTSelected;
+                    objExportInfo.SplitCount = l_objExpOptView.SplitCount;
                 }
                 else if (l_objExpOptView.ExpAs == Common.ExportAs.MSG)
                 {

@@ -114,16 +114,6 @@ namespace RalneLio.Tools.OutlookComponent
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void Init()
         {
-            // The temp folders named above are made when missing.
-            try
-            {
-                Directory.CreateDirectory(TempFolderPath);
-                Directory.CreateDirectory(TempEmlPath);
-            }
-            catch (Exception excep)
-            {
-                LogObj.LogError(Class_Name, "Init", excep);
-            }
         }
 
         /// <summary>

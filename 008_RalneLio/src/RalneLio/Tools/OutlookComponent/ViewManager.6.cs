@@ -871,9 +871,12 @@ namespace RalneLio.Tools.OutlookComponent
             try
             {
                 // A file that no reader scans is read by the DXL scan (ScanFolder): stop that.
-                if (!m_FilePath_ReaderObj.ContainsKey(p_FilePath)) { m_objDXLManager.StopProcess(); return; }
-                // The key is the exact path string that was passed to Scan. An unknown path throws
-                // and is logged.
+                if (!m_FilePath_ReaderObj.ContainsKey(p_FilePath))
+                {
+                    m_objDXLManager.StopProcess();
+                    return;
+                }
+                // The key is the exact path string that was passed to Scan.
                 TORTEZA.Reader.Reader2.IReader2 oReader = m_FilePath_ReaderObj[p_FilePath];
                 oReader.StopProcess();
             }

@@ -615,7 +615,12 @@ namespace RalneLio.Tools.OutlookComponent
             {
                 // A DXL row carries its .eml path, not a reader's item id: it goes out as the row
                 // of the mail list with that path (IsItemsSelected reads the list into m_MailsDT).
-                if (p_ExpInfoObj.ExportItem is string) { IsItemsSelected(); ExportAllSelectedItems(p_ExpInfoObj); return; }
+                if (p_ExpInfoObj.ExportItem is string)
+                {
+                    IsItemsSelected();
+                    ExportAllSelectedItems(p_ExpInfoObj);
+                    return;
+                }
                 string strFolderID = string.Empty;
                 Folder f_ExpFolder = null;
                 string f_strReaderID = string.Empty;

@@ -382,7 +382,10 @@ namespace RalneLio.Tools.OutlookComponent
                 // export ten items from each folder.
                 foreach (string strFolderName in m_objCheckedFolderListForExport)
                 {
-                    if (m_ExpStopFlag) break;
+                    if (m_ExpStopFlag)
+                    {
+                        break;
+                    }
                     OutlookStyleUIObj.UpdateFolderNmInExpPrg(strFolderName);
                     #region whenChecked
                     // Folders already scanned use their stored table. Other folders are scanned
@@ -800,7 +803,10 @@ namespace RalneLio.Tools.OutlookComponent
                 // if it was the last one scanned.
                 if (!m_FilePath_ReaderObj.ContainsKey(p_FilePath))
                 {
-                    if (m_objCreatParam.ShortFolderPath == p_FilePath) ClearUserControls();
+                    if (m_objCreatParam.ShortFolderPath == p_FilePath)
+                    {
+                        ClearUserControls();
+                    }
                     return;
                 }
                 // The reader ID must be read before the path entry is removed, because it is

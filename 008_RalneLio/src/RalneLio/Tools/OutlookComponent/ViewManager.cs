@@ -115,7 +115,7 @@ namespace RalneLio.Tools.OutlookComponent
                 Random rnd = new Random();
                 m_RandomNo = rnd.Next();
                 m_objDXLManager = new DXLManager();
-                // Both DXLManager events are wired exactly once, here, so each item and folder
+                // The DXLManager events are wired exactly once, here, so each item and folder
                 // event reaches one handler.
                 m_objDXLManager.eItemFound += new DXLManager.Item_Found(m_objDXLManager_eItemFound);
                 m_objDXLManager.eFolderComplition += new DXLManager.Folder_Completion(m_objDXLManager_eFolderComplition);
@@ -142,9 +142,7 @@ namespace RalneLio.Tools.OutlookComponent
                     m_DicForScannedFolderMaintainer = new Dictionary<string, DataTable>();
                 }
                 // A copy is stored, so rows added to m_MailsDT after this point do not change the
-                // snapshot kept for this folder path. Dictionary.Add throws on a path that is
-                // already present; the catch below logs it, and the view is then not refreshed for
-                // that call.
+                // snapshot kept for this folder path.
                 m_DicForScannedFolderMaintainer[p_strFolderScannedPath] = m_MailsDT.Copy();
 
                 // During export the table is only stored, and the mail list view is left as it is;
@@ -185,7 +183,8 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
-                // The table is created on the first item and reused for every later item.
+                // The table is made by ScanFolder for each folder, or here on the first item, and reused
+                // for every later item of the folder.
                 if (m_MailsDT == null)
                 {
                     m_MailsDT = UserInput.GetDataTable("MailsViewUserControl");
