@@ -134,7 +134,7 @@ namespace TORTEZA.ADExchangeManager
                         rootDSE = new DirectoryEntry(Constants.LDAP.LDAP_PROTOCOL + defaultNamingContext);
                         if (rootDSE != null)
                         {
-                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(&(" + Constants.General.OBJECT_CLASS + "=USER)(" + Constants.UserProperties.SamAccountName + "=" + EscapeLdapFilterValue(p_samAccountName) + "))", null, SearchScope.Subtree);
+                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(&(" + Constants.General.OBJECT_CLASS + "=USER)(" + Constants.UserProperties.SamAccountName + "=" + EscapeLdapFilterValue(p_samAccountName) + "))", new string[0], SearchScope.Subtree);
 
                             try
                             {
@@ -327,7 +327,7 @@ namespace TORTEZA.ADExchangeManager
                         rootDSE = new DirectoryEntry(Constants.LDAP.LDAP_PROTOCOL + defaultNamingContext);
                         if (rootDSE != null)
                         {
-                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(&(" + Constants.General.OBJECT_CLASS + "=USER)(" + Constants.UserProperties.SamAccountName + "=" + EscapeLdapFilterValue(p_samAccountName) + "))", null, SearchScope.Subtree);
+                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(&(" + Constants.General.OBJECT_CLASS + "=USER)(" + Constants.UserProperties.SamAccountName + "=" + EscapeLdapFilterValue(p_samAccountName) + "))", new string[0], SearchScope.Subtree);
 
                             try
                             {
@@ -397,7 +397,7 @@ namespace TORTEZA.ADExchangeManager
                         rootDSE = new DirectoryEntry(Constants.LDAP.LDAP_PROTOCOL + defaultNamingContext);
                         if (rootDSE != null)
                         {
-                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(" + Constants.General.OBJECT_CLASS + "=organizationalUnit)", null, SearchScope.Subtree);
+                            DirectorySearcher ADSearch = new DirectorySearcher(rootDSE, "(" + Constants.General.OBJECT_CLASS + "=organizationalUnit)", new string[0], SearchScope.Subtree);
 
                             try
                             {

@@ -43,6 +43,7 @@ namespace ADExample
             Show("AddUser(jdoe in " + strOUPath + ")", bAdded + (objNewEntry == null ? "" : ", entry " + objNewEntry.Path));
 
             Show("SearchUser(jdoe)", objAD.SearchUser("jdoe"));
+            Show("SearchUser(" + strExisting + ")", objAD.SearchUser(strExisting));
             Show("SearchUser(nobody)", objAD.SearchUser("nobody"));
             Show("SearchUser(jdoe, admin, password)", PathOf(objAD.SearchUser("jdoe", strAdmin, strAdminPassword)));
             Show("SearchUser(nobody, admin, password)", PathOf(objAD.SearchUser("nobody", strAdmin, strAdminPassword)));

@@ -67,5 +67,11 @@ namespace Tests.ADExchangeManager
         {
             Assert.Null(new ADOperations().SearchUser("nobody", DirectoryFixture.Admin, DirectoryFixture.AdminPassword));
         }
+
+        [Fact]
+        public void getExchServerName_GivesTheServerOfTheAccountsMailbox()
+        {
+            Assert.Equal("MAIL01", new ADOperations().getExchServerName("jsmith"));
+        }
     }
 }
