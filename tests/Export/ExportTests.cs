@@ -231,10 +231,11 @@ namespace Tests.Export
             string l_strMsg = Directory.CreateDirectory(Path.Combine(m_strDest, "MSG")).FullName;
             Export(v => { Set(v, "sysRadioBtn_MSG", true); Set(v, "rdbNoHierarchy", true); Set(v, "comboBox_NamConv", "From+Subject+Date(YYYY-MM-DD)"); Set(v, "sysTextBox_DestPath", l_strMsg); });
             Assert.Equal(new[] { "\"Jane Doe_Acme\"_Re: Q1 report_2024_3_6.msg", "carol@example.org_Lunch 12_1 & plans_2023_11_30.msg", "kim@example.com_Minutes_2024_3_7.msg" }, Files(l_strMsg));
-            Assert.Equal("Lunch 12/1 & plans", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "0037001F"));
-            Assert.Equal("carol@example.org", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "0C1F001F"));
+            string l_strLunch = Path.Combine(l_strMsg, Files(l_strMsg)[1]);
+            Assert.Equal("Lunch 12/1 & plans", MsgProperty(l_strLunch, "0037001F"));
+            Assert.Equal("carol@example.org", MsgProperty(l_strLunch, "0C1F001F"));
             // The demo marks its MSG output with an HTML notice.
-            Assert.Contains("DEMO License", MsgProperty(Path.Combine(l_strMsg, Files(l_strMsg)[1]), "10130102"));
+            Assert.Contains("DEMO License", MsgProperty(l_strLunch, "10130102"));
 
             // PDF (the PDF edition's layout), in the list's folder (the hierarchy kept), named
             // AutoIncrement.
