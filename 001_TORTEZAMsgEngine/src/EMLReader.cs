@@ -243,7 +243,8 @@ namespace TORTEZA.MsgEngine
                 m_objLogger = new ExceptionLogger(CLASS_NAME);
                 this.m_strEMLFolderPathForEML = p_strFolderPathForMSG;
                 this.m_DestFolderPath = p_strDestFolderPath;
-                this.m_ReaderID = System.Guid.NewGuid().ToString();
+                this.m_ReaderGuid = System.Guid.NewGuid();
+                this.m_ReaderID = m_ReaderGuid.ToString();
                 this.m_mailBoxId = new MailboxID(m_ReaderID, m_ReaderID);
                 MessageClass.TempMailPath = p_strDestFolderPath;
                 init();
@@ -428,10 +429,13 @@ namespace TORTEZA.MsgEngine
 
                     /*Check if we have come to process this folder before*/
 
-                    if (!m_ScannedFolders.ContainsKey(objFolderID.m_strFolderID))
+                    lock (m_ScannedFolders)
                     {
-                        //Not found
-                        m_ScannedFolders.Add(objFolderID.m_strFolderID,msgId.m_strFolderPath);
+                        if (!m_ScannedFolders.ContainsKey(objFolderID.m_strFolderID))
+                        {
+                            //Not found
+                            m_ScannedFolders.Add(objFolderID.m_strFolderID,msgId.m_strFolderPath);
+                        }
                     }
 
                     string p_folderPath  = msgId.m_strFolderPath;
@@ -1632,6 +1636,14 @@ namespace TORTEZA.MsgEngine
                   if(p_objFolderIds is MessageId)
                   { 
                     MessageId msgId = p_objFolderIds as MessageId;
+
+                    lock (m_ScannedFolders)
+                    {
+                        if (!m_ScannedFolders.ContainsKey(p_objFolderIds.m_strFolderID))
+                        {
+                            m_ScannedFolders.Add(p_objFolderIds.m_strFolderID, msgId.m_strFolderPath);
+                        }
+                    }
                   
                     string p_folderPath  = msgId.m_strFolderPath;
 
