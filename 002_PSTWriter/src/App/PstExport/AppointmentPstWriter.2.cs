@@ -293,11 +293,10 @@ namespace App.PstExport
 
                             try
                             {
-                                // Every importance value from 0 to 2, including low and normal, is
-                                // mapped to High here. setpropertyToMailObject maps 0, 1 and 2 to
-                                // Low, Normal and High instead.
+                                // Importance values 0, 1 and 2 are mapped to Low, Normal and High,
+                                // as in setpropertyToMailObject.
                                 if (p_sysEmail.Importance >= 0 && p_sysEmail.Importance <= 2)
-                                    mailMessageObj.Priority = MailPriority.High;
+                                    mailMessageObj.Priority = p_sysEmail.Importance == 0 ? MailPriority.Low : (p_sysEmail.Importance == 1 ? MailPriority.Normal : MailPriority.High);
                             }
                             catch (Exception ex)
                             {
@@ -373,6 +372,7 @@ namespace App.PstExport
                                                     // is empty, with attach still null. Whatever the
                                                     // library does with that is caught and logged.
                                                     mailMessageObj.AddAttachment(attach);
+                                                    attach = null;
                                                 }
                                             }
                                             catch (Exception ex)
@@ -382,8 +382,8 @@ namespace App.PstExport
                                         }
                                         finally
                                         {
-                                            // The attachment is disposed straight after
-                                            // AddAttachment.
+                                            // An attachment that was not added to the message
+                                            // is disposed here.
                                             if (attach != null)
                                                 attach.Dispose();
                                             attach = null;
@@ -407,10 +407,10 @@ namespace App.PstExport
                             // handler with isSaved set to false.
                             try
                             {
-                                // The unread state is applied by passing the complement of
-                                // MSGFLAG_READ. That sets every flag bit except the read bit.
+                                // The unread state is applied by clearing MSGFLAG_READ and
+                                // keeping the other flag bits.
                                 if (p_sysEmail.UnRead)
-                                    oNewMsg.SetMessageFlags(~MapiMessageFlags.MSGFLAG_READ);
+                                    oNewMsg.SetMessageFlags(oNewMsg.Flags & ~MapiMessageFlags.MSGFLAG_READ);
                             }
                             catch (Exception ex)
                             {
@@ -487,14 +487,20 @@ namespace App.PstExport
             }
             string[] arrFolderInnerFolders = p_folderpath.Split('\\');
             var last = arrFolderInnerFolders.Length - 1;
+            int index = 0;
             foreach (string value in arrFolderInnerFolders)
             {
-                // Segments are matched by value, not by position. Any segment whose text equals
-                // the last segment is appended without a trailing backslash, and if the last
-                // segment is the .pst segment it is kept unchanged.
-                if (value == arrFolderInnerFolders[last])
+                // The last segment is found by position and is appended without a trailing
+                // backslash; if it is the .pst segment it is renamed as well.
+                if (index++ == last)
                 {
-                    p_secondLevelPST = p_secondLevelPST + value;
+                    if (!string.IsNullOrEmpty(RootFolder) && value.Equals(RootFolder))
+                    {
+                        p_secondLevelPST = p_secondLevelPST + p_pstFileName + ".pst";
+                        p_rootPstFolderName = p_secondLevelPST;
+                    }
+                    else
+                        p_secondLevelPST = p_secondLevelPST + value;
                 }
                 else
                 {
