@@ -193,15 +193,14 @@ namespace App.PstExport
                 }
 
                 // fileType true skips the deferred delivery and expiry times. Those two are stored
-                // as DateTime.ToString() text in UTF-16, so the result follows the current
-                // culture's format.
+                // as file times.
                 if (!fileType)
                 {
                     try
                     {
                         if (p_objMail.DeferredDeliveryTime != DateTime.MinValue && p_objMail.DeferredDeliveryTime != DateTime.MaxValue)
                         {
-                            objMapiProperty = new Aspose.Email.Mapi.MapiProperty(Aspose.Email.Mapi.MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, Encoding.Unicode.GetBytes(p_objMail.DeferredDeliveryTime.ToString()));//Deferred Delivery Time
+                            objMapiProperty = new Aspose.Email.Mapi.MapiProperty(Aspose.Email.Mapi.MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, GetFileTimeBytes(p_objMail.DeferredDeliveryTime));//Deferred Delivery Time
                             appointmentItem.SetProperty(objMapiProperty);
                             objMapiProperty = null;
                         }
@@ -230,7 +229,7 @@ namespace App.PstExport
                     {
                         if (p_objMail.ExpiryTime != DateTime.MinValue && p_objMail.ExpiryTime != DateTime.MaxValue)
                         {
-                            objMapiProperty = new Aspose.Email.Mapi.MapiProperty(Aspose.Email.Mapi.MapiPropertyTag.PR_EXPIRY_TIME, Encoding.Unicode.GetBytes(p_objMail.ExpiryTime.ToString()));//Expiry Time
+                            objMapiProperty = new Aspose.Email.Mapi.MapiProperty(Aspose.Email.Mapi.MapiPropertyTag.PR_EXPIRY_TIME, GetFileTimeBytes(p_objMail.ExpiryTime));//Expiry Time
                             appointmentItem.SetProperty(objMapiProperty);
                             objMapiProperty = null;
                         }
@@ -532,6 +531,7 @@ namespace App.PstExport
                 resourceImage = new Aspose.Email.LinkedResource(f_objAttach.Attachment_Path);
                 resourceImage.ContentId = f_objAttach.ContentID;
                 f_ObjMailMessage.LinkedResources.Add(resourceImage);
+                resourceImage = null;
             }
             catch (Exception eInner)
             {
@@ -539,8 +539,8 @@ namespace App.PstExport
             }
             finally
             {
-                // The resource is disposed right after being added to the message, so the message
-                // must not need to read the stream later.
+                // The resource is disposed only when it was not added to the message, which
+                // otherwise keeps using it.
                 if (resourceImage != null) resourceImage.Dispose();
                 resourceImage = null;
             }
@@ -675,7 +675,9 @@ namespace App.PstExport
 
 
                 msgView.AlternateViews.Add(av1);
+                av1 = null;
                 msgView.AlternateViews.Add(av2);
+                av2 = null;
 
 
 
@@ -687,7 +689,7 @@ namespace App.PstExport
             }
             finally
             {
-                // Both views are disposed right after being added to the message, as with the
+                // A view is disposed only when it was not added to the message, as with the
                 // linked image above.
                 if (av1 != null) av1.Dispose();
                 av1 = null;
