@@ -98,6 +98,7 @@ namespace App.PstExport
                         }
                     }
                 }
+                return objFolder;
             }
             catch (Exception ex)
             {
@@ -142,6 +143,7 @@ namespace App.PstExport
                 {
                     for (int index = 0; index < p_objParams.Length; index++)
                     {
+                        blnExportSuccess = false;
                         ItemInfo oInfo = new ItemInfo();
                         strReaderId = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                         oInfo.FolderPath = strFolderPath;
