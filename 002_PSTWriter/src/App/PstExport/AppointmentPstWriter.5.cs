@@ -642,6 +642,7 @@ namespace App.PstExport
             DateTime startDate = DateTime.MinValue;
             DateTime endDate = DateTime.MaxValue;
             string icsFileName = null;
+            bool roundTripFailed = false;
             MapiCalendar mapiCalendar = null;
             Appointment appointment = null;
             Aspose.Email.Storage.Pst.FolderInfo folderInfo = null;
@@ -787,12 +788,14 @@ namespace App.PstExport
                                     }
                                 }
                             }
-                            // Any failure in the round trip leaves the item unwritten, but the
-                            // method still returns true.
+                            // Any failure in the round trip leaves the item unwritten, and the
+                            // method returns false after the temporary file is removed.
                             folderInfo.AddMessage(mapiMessage);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            AppointmentPstWriter.ErrorLog.LogError("ASPOSEWriter", "saveAppoinmentToPST", ex);
+                            roundTripFailed = true;
                         }
                         try
                         {
@@ -805,6 +808,10 @@ namespace App.PstExport
                         }
                         catch
                         {
+                        }
+                        if (roundTripFailed)
+                        {
+                            return false;
                         }
                     }
                 }
