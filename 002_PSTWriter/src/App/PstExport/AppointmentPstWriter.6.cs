@@ -52,7 +52,7 @@ namespace App.PstExport
                         l_eml_YearlyRecurrencePattern.StartPosition = DayPosition.None;
                         break;
                 }
-                l_eml_YearlyRecurrencePattern.WeekStart = p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek;
+                l_eml_YearlyRecurrencePattern.WeekStart = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 // Recurrence is assigned last. If any earlier step throws, the exception is
                 // swallowed and the appointment keeps whatever recurrence it already had.
                 p_objAppointment.Recurrence = l_eml_YearlyRecurrencePattern;
@@ -147,7 +147,7 @@ namespace App.PstExport
                     }
                 }
                 l_eml_WeeklyRecurrencePatte.StartDays = l_day;
-                l_eml_WeeklyRecurrencePatte.WeekStart = (CalendarDay)p_AppItem.RecurrenceObject.RecurrenceStartDate.Day;
+                l_eml_WeeklyRecurrencePatte.WeekStart = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 // Assigned last, as in the other conversions, so a failure leaves the existing
                 // recurrence untouched.
                 p_objAppointment.Recurrence = l_eml_WeeklyRecurrencePatte;
@@ -168,7 +168,7 @@ namespace App.PstExport
                 p_objAppointment.EndDate = p_TaskItem.ObjectRecurrence.RecurrenceEndDate;
                 p_objAppointment.Period = (uint)l_Calendar_WeeklyRecurrencePattern.Interval;
                 p_objAppointment.OccurrenceCount = (uint)l_Calendar_WeeklyRecurrencePattern.Occurrence;
-                p_objAppointment.WeekStartDay = (System.DayOfWeek)p_TaskItem.ObjectRecurrence.RecurrenceStartDate.Day;
+                p_objAppointment.WeekStartDay = p_TaskItem.ObjectRecurrence.RecurrenceStartDate.DayOfWeek;
             }
             catch (Exception)
             {
