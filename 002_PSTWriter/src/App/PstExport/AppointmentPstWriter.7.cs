@@ -428,12 +428,6 @@ namespace App.PstExport
                         // that state it is still passed to SetOptions below.
                         FollowUpOptions followUpOptions = null;
                         MemoryStream memoryStream = new MemoryStream();
-                        // The contact is serialized to MSG in memory, and the stream is rewound so
-                        // that FromStream reads from the start. The flags are applied to this
-                        // separate MapiMessage, not to mapiContact.
-                        mapiContact.Save(memoryStream, Aspose.Email.Mapi.ContactSaveFormat.Msg);
-                        memoryStream.Position = 0;
-                        MapiMessage mapiMessage = MapiMessage.FromStream(memoryStream);
                         if (p_ContactItemObj.FlagRequest != null)
                         {
                             try
@@ -470,10 +464,19 @@ namespace App.PstExport
                             ErrorLog.LogError("ASPOSEWriter", "saveContactItemToPST", "Error while adding categories to Contacts :- " + ex.Message);
                         }
 
+                        // The contact is serialized to MSG in memory, and the stream is rewound so
+                        // that FromStream reads from the start. The flags are applied to this
+                        // MapiMessage, which then replaces mapiContact.
+                        mapiContact.Save(memoryStream, Aspose.Email.Mapi.ContactSaveFormat.Msg);
+                        memoryStream.Position = 0;
+                        MapiMessage mapiMessage = MapiMessage.FromStream(memoryStream);
+
                         // Errors from SetOptions are ignored without logging.
                         try
                         {
                             FollowUpManager.SetOptions(mapiMessage, followUpOptions);
+                            if (followUpOptions != null)
+                                mapiContact = (MapiContact)mapiMessage.ToMapiMessageItem();
                         }
                         catch (Exception) { }
                     }
