@@ -39,8 +39,8 @@ namespace App.PstExport {
         }
         try {
           Aspose.Email.Mapi.MapiCalendarRecurrencePattern z = null;
-          // Type 3 and any value not listed leave the pattern null. The pattern built here is not
-          // assigned to the task in this method.
+          // Type 3 and any value not listed leave the pattern null. The pattern built here is
+          // assigned to the task after the switch.
           switch ( n. RecurrenceType) {
             case 0:
               z = new Aspose.Email.Mapi.MapiCalendarDailyRecurrencePattern();
@@ -67,6 +67,7 @@ namespace App.PstExport {
             case 3:
             break;
           }
+          s.Recurrence = z;
         }
         catch ( System.Exception ad) {
           ErrorLog.LogError( "ASPOSEWriter", "AddTaskItem",  "Error While set Recurrence : " +  ad);
@@ -184,10 +185,9 @@ namespace App.PstExport {
         ErrorLog.LogError( "ASPOSEWriter", "AddTaskItem",  "Error while adding categories to Task :- " +  bu.Message);
       }
       try {
-        // These two assignments replace the history and ownership copied from the source item
-        // earlier, so every stored task ends up as assigned and delegated.
-        s.History = Aspose.Email.Mapi.MapiTaskHistory.Assigned;
-        s.Users.Ownership = Aspose.Email.Mapi.MapiTaskOwnership.DelegatedTask;
+        // These two assignments keep the history and ownership copied from the source item.
+        s.History = ( Aspose.Email.Mapi.MapiTaskHistory ) n. TaskHistory;
+        s.Users.Ownership = ( Aspose.Email.Mapi.MapiTaskOwnership) n.Ownership;
         // The folder's class is switched to IPF.Task so the task item can be added, then restored
         // to the class read at the start. If the folder lookup failed, r is null and the outer
         // catch returns false.
