@@ -69,7 +69,7 @@ namespace App.PstExport
                     ErrorLog.LogError(className, className, "PST file " + (string) pstFilePath + " created sucessfully. ");
                 else
                     ErrorLog.LogError(className, className, "PST file not created sucessfully. ");
-                PstFilePath = pstFilePath;
+                if (!created) PstFilePath = pstFilePath;
                 OriginalFilePath = pstFilePath;
                 maxPstSize = maxSize;
                 writerId = Guid.NewGuid();
@@ -112,7 +112,7 @@ namespace App.PstExport
                     ErrorLog.LogError(className, className, "PST file " + (string) pstFilePath + " created sucessfully. ");
                 else
                     ErrorLog.LogError(className, className, "PST file not created sucessfully. ");
-                PstFilePath = pstFilePath;
+                if (!created) PstFilePath = pstFilePath;
                 OriginalFilePath = pstFilePath;
                 maxPstSize = maxSize;
                 // The password is set only when CreatePst opened a store. In multi-part mode no
@@ -151,6 +151,7 @@ namespace App.PstExport
                     {
                         newFilePath = pstFilePath.Substring(0, pstFilePath.LastIndexOf('.')) + " (" + (counter++).ToString() + ").pst";
                     }
+                    personalStorage?.Dispose();
                     personalStorage = PersonalStorage.Create(newFilePath, FileFormatVersion.Unicode);
                     created = true;
                     PstFilePath = newFilePath;
@@ -179,9 +180,9 @@ namespace App.PstExport
                         ErrorLog.LogError("ASPOSEWriter", methodName, " Error while creating PredefinedFolder in " + pstFilePath + " due to :- " + ex.Message);
                     }
                     created = true;
-                    // From here PstFilePath and the store's display name come from the requested
-                    // path, not from newFilePath.
-                    PstFilePath = pstFilePath;
+                    // From here the store's display name comes from the requested path, not from
+                    // newFilePath.
+                    PstFilePath = newFilePath;
                     personalStorage.Store.ChangeDisplayName(Path.GetFileNameWithoutExtension(pstFilePath));
                 }
                 else
@@ -289,6 +290,7 @@ namespace App.PstExport
                 // and the method returns the value it held after the last item.
                 foreach (GenericMessageItem item in p_objItems)
                 {
+                    exported = false;
                     ItemInfo itemInfo = new ItemInfo();
                     readerId = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                     itemInfo.FolderPath = folderPath;
@@ -553,9 +555,8 @@ namespace App.PstExport
                         if (folderPath.Contains("($Sent)")) folderPath = folderPath.Replace("($Sent)", "Sent Items");
                         if (folderPath.Contains("($Drafts)")) folderPath = folderPath.Replace("($Drafts)", "Drafts");
                     }
-                    // createParams is read without a null check on this branch, so a null value
-                    // throws. AddFolderItems passes no params.
-                    CreateSeparateAttachmentFolder = createParams.CreateSeperateFolderForAttachment;
+                    // createParams is read only when present. AddFolderItems passes no params.
+                    if (createParams != null) CreateSeparateAttachmentFolder = createParams.CreateSeperateFolderForAttachment;
                     exported = saveSysEmailToPST(mail, emlPath, folderPath, PstFilePath, out savedPath, FolderType.IPM_NOTE, createParams);
                     Mail mailItem = (Mail)item;
                     itemInfo.Subject = mail.Subject;
