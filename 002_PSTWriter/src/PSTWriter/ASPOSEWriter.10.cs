@@ -62,7 +62,8 @@ namespace PSTWriter
                     m_objLogFile.LogError("ASPOSEWriter", l_methodName, "PST file not created sucessfully. ");
                 }
 
-                m_pstFileName = p_filePath;
+                if (!l_isCreated)
+                    m_pstFileName = p_filePath;
                 m_originalPSTFileName = p_filePath;
                 m_PSTMaxFileSize = p_PSTMaxFileSize;
                 m_guid = Guid.NewGuid();
@@ -104,7 +105,8 @@ namespace PSTWriter
                     m_objLogFile.LogError("ASPOSEWriter", l_methodName, "PST file not created sucessfully. ");
                 }
 
-                m_pstFileName = p_filePath;
+                if (!l_isCreated)
+                    m_pstFileName = p_filePath;
                 m_originalPSTFileName = p_filePath;
                 m_PSTMaxFileSize = p_PSTMaxFileSize;
                 m_guid = Guid.NewGuid();
@@ -234,10 +236,10 @@ namespace PSTWriter
                         m_objLogFile.LogError("ASPOSEWriter", l_methodName, " Error while creating PredefinedFolder in " + p_filePath + " due to :- " + exp.Message);
                     }
                     l_Created = true;
-                    // From here on m_pstFileName holds the requested path, not the numbered name
-                    // actually created; m_pstFileNAME keeps the created name and is what item
+                    // From here on m_pstFileName holds the numbered name actually created;
+                    // m_pstFileNAME also keeps the created name and is what item
                     // reports record as the saved file.
-                    m_pstFileName = p_filePath;
+                    m_pstFileName = l_fileName;
                     // The display name is taken from the requested path, so numbered files keep
                     // the base display name.
                     m_ObjPersonalStorage.Store.ChangeDisplayName(Path.GetFileNameWithoutExtension(p_filePath));
@@ -343,11 +345,12 @@ namespace PSTWriter
                 }
                 SplitPSTIfMaxSizeExceeded();
                 string l_folderpath = p_objFolder.m_folderPath.ToString();
-                // l_itemCreated is shared across the loop, so a null item or an exception reports
-                // success or failure according to the outcome of the previous item.
+                // l_itemCreated is reset for each item, so a null item or an unhandled item type
+                // reports failure.
                 foreach (GenericMessageItem objItem in p_objItems)
                 {
                     ItemInfo l_InfoObj = new ItemInfo();
+                    l_itemCreated = false;
 
                     l_Reader = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                     l_InfoObj.FolderPath = l_folderpath;
