@@ -287,7 +287,7 @@ namespace PSTWriter
                         try
                         {
                             if (p_sysEmail.Importance >= 0 && p_sysEmail.Importance <= 2)
-                                asposeMailMessage.Priority = MailPriority.High;
+                                asposeMailMessage.Priority = p_sysEmail.Importance == 0 ? MailPriority.Low : (p_sysEmail.Importance == 1 ? MailPriority.Normal : MailPriority.High);
                         }
                         catch (Exception excp)
                         {
@@ -351,6 +351,7 @@ namespace PSTWriter
                                             if (!string.IsNullOrEmpty(_attachment.Attachment_Path))
                                                 asposeAttachment = new Aspose.Email.Attachment(_attachment.Attachment_Path);
                                             asposeMailMessage.AddAttachment(asposeAttachment);
+                                            asposeAttachment = null;
                                         }
                                     }
                                     catch (Exception exp)
@@ -359,8 +360,8 @@ namespace PSTWriter
                                     }
                                     finally
                                     {
-                                        // The attachment is disposed after every pass, whether or
-                                        // not adding it succeeded.
+                                        // An attachment that was not added is disposed here; added
+                                        // ones are released with the message.
                                         if (asposeAttachment != null) asposeAttachment.Dispose();
                                         asposeAttachment = null;
                                     }
@@ -380,7 +381,7 @@ namespace PSTWriter
                         try
                         {
                             if (p_sysEmail.UnRead)
-                                asposeMailMapi.SetMessageFlags(~MapiMessageFlags.MSGFLAG_READ);
+                                asposeMailMapi.SetMessageFlags(asposeMailMapi.Flags & ~MapiMessageFlags.MSGFLAG_READ);
 
                         }
                         catch (Exception excp)
@@ -460,10 +461,11 @@ namespace PSTWriter
             }
             string[] sArray = destination_folderPath.Split('\\');
             int lastparse = sArray.Length - 1;
-            foreach (string i in sArray)
+            for (int idx = 0; idx < sArray.Length; idx++)
             {
+                string i = sArray[idx];
                 // The last segment is appended with no trailing separator.
-                if (i == sArray[lastparse])
+                if (idx == lastparse && (pstfile_ToIdentify.Length == 0 || !i.Equals(pstfile_ToIdentify)))
                 {
                     DestinationFolderPath = DestinationFolderPath + i;
                 }
@@ -471,7 +473,7 @@ namespace PSTWriter
                 {
                     if (i.Equals(pstfile_ToIdentify))
                     {
-                        DestinationFolderPath = DestinationFolderPath + pst_fileName + ".pst" + "\\";
+                        DestinationFolderPath = DestinationFolderPath + pst_fileName + (idx == lastparse ? ".pst" : ".pst\\");
                         // The file path is the folder path up to and including the renamed .pst
                         // segment.
                         DestinationFilePath = DestinationFolderPath.TrimEnd('\\');
