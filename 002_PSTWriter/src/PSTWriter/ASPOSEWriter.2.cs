@@ -330,7 +330,7 @@ namespace PSTWriter
                     {
                         if (p_sysEmail.Importance >= 0 && p_sysEmail.Importance <= 2)
                         {
-                            objMailMessage.Priority = MailPriority.High;
+                            objMailMessage.Priority = p_sysEmail.Importance == 0 ? MailPriority.Low : (p_sysEmail.Importance == 1 ? MailPriority.Normal : MailPriority.High);
                         }
                     }
                     catch (Exception ex)
@@ -395,6 +395,7 @@ namespace PSTWriter
                                             csAttachment = new Aspose.Email.Attachment(attachment.Attachment_Path);
                                         }
                                         objMailMessage.AddAttachment(csAttachment);
+                                        csAttachment = null;
                                     }
                                 }
                                 catch (Exception ex)
@@ -426,7 +427,7 @@ namespace PSTWriter
                     {
                         if (p_sysEmail.UnRead)
                         {
-                            objMapiMessage.SetMessageFlags(~MapiMessageFlags.MSGFLAG_READ);
+                            objMapiMessage.SetMessageFlags(objMapiMessage.Flags & ~MapiMessageFlags.MSGFLAG_READ);
                         }
                     }
                     catch (Exception ex)
@@ -509,18 +510,19 @@ namespace PSTWriter
 
             string[] folderPath = destination_folderPath.Split('\\');
             int lastindex = folderPath.Length - 1;
-            foreach (string folderName in folderPath)
+            for (int idx = 0; idx < folderPath.Length; idx++)
             {
+                string folderName = folderPath[idx];
                 // The last segment is appended without a trailing backslash. The .pst segment is
                 // swapped for pst_fileName plus ".pst", and DestinationFilePath is cut right after
                 // it.
-                if (folderName == folderPath[lastindex])
+                if (idx == lastindex && (PST_FileName.Length == 0 || !folderName.Equals(PST_FileName)))
                 {
                     DestinationFolderPath = DestinationFolderPath + folderName;
                 }
                 else if (folderName.Equals(PST_FileName))
                 {
-                    DestinationFolderPath = DestinationFolderPath + pst_fileName + ".pst\\";
+                    DestinationFolderPath = DestinationFolderPath + pst_fileName + (idx == lastindex ? ".pst" : ".pst\\");
                     DestinationFilePath = DestinationFolderPath.TrimEnd(new char[] { '\\' });
                 }
                 else
