@@ -134,7 +134,7 @@ namespace PSTWriter
                 {
                     if (p_sysEmail.DeferredDeliveryTime != DateTime.MinValue && p_sysEmail.DeferredDeliveryTime != DateTime.MaxValue)
                     {
-                        objProperty = new MapiProperty(MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, Encoding.Unicode.GetBytes(p_sysEmail.DeferredDeliveryTime.ToString()));
+                        objProperty = new MapiProperty(MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, convertDateTime(p_sysEmail.DeferredDeliveryTime));
                         p_Messageobj.SetProperty(objProperty);
                         objProperty = null;
                     }
@@ -149,7 +149,7 @@ namespace PSTWriter
                 {
                     if (p_sysEmail.ExpiryTime != DateTime.MinValue && p_sysEmail.ExpiryTime != DateTime.MaxValue)
                     {
-                        objProperty = new MapiProperty(MapiPropertyTag.PR_EXPIRY_TIME, Encoding.Unicode.GetBytes(p_sysEmail.ExpiryTime.ToString()));
+                        objProperty = new MapiProperty(MapiPropertyTag.PR_EXPIRY_TIME, convertDateTime(p_sysEmail.ExpiryTime));
                         p_Messageobj.SetProperty(objProperty);
                         objProperty = null;
                     }
@@ -200,7 +200,7 @@ namespace PSTWriter
                 if (p_sysEmail.LastModificationTime != DateTime.MinValue && p_sysEmail.LastModificationTime != DateTime.MaxValue)
                 {
                     MapiProperty pp = new MapiProperty(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, convertDateTime(p_sysEmail.LastModificationTime));
-                    p_Messageobj.Properties.Add(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, pp);
+                    p_Messageobj.SetProperty(pp);
                     pp = null;
                 }
                 if (!String.IsNullOrEmpty(p_sysEmail.ReceivedByName))
@@ -485,17 +485,17 @@ namespace PSTWriter
                             // literal "%2F" written as "%252F" ends as "%2F" and is not turned
                             // into "/".
                             subfolderName2 = subfolderName2.Replace("%2F", "/").Replace("%5C", "\\").Replace("%25", "%");
-                            // Every segment is added directly under the root folder, not under the
-                            // previous segment. The folder returned is the one made for the last
-                            // non-empty segment.
-                            objFolderInfo = m_ObjPersonalStorage.RootFolder.AddSubFolder(subfolderName2);
+                            // Each segment is added under the folder of the previous segment. The
+                            // folder returned is the one made for the last non-empty segment.
+                            objFolderInfo = received.AddSubFolder(subfolderName2);
+                            received = objFolderInfo;
                         }
                         catch (Exception)
                         {
                             // Adding a folder that already exists throws. In that case an existing
-                            // root subfolder is looked up by the raw segment name, ignoring case,
-                            // and reused.
-                            FolderInfoCollection subFolders = m_ObjPersonalStorage.RootFolder.GetSubFolders();
+                            // subfolder of the current parent is looked up by the raw segment name,
+                            // ignoring case, and reused.
+                            FolderInfoCollection subFolders = received.GetSubFolders();
                             foreach (FolderInfo folderInfo in subFolders)
                             {
                                 try
@@ -580,7 +580,9 @@ namespace PSTWriter
                 // The plain view is added before the HTML view, so readers that prefer the last
                 // alternative show the HTML.
                 p_ObjMailMessage.AlternateViews.Add(plainView);
+                plainView = null;
                 p_ObjMailMessage.AlternateViews.Add(htmlView);
+                htmlView = null;
             }
             catch (Exception ex)
             {
@@ -588,7 +590,7 @@ namespace PSTWriter
             }
             finally
             {
-                // Both views are disposed after being added to the message.
+                // Only a view that was not added to the message is disposed here.
                 if (plainView != null) plainView.Dispose();
                 plainView = null;
                 if (htmlView != null) htmlView.Dispose();
