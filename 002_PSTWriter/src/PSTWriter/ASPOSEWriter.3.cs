@@ -148,11 +148,10 @@ namespace PSTWriter
 
                 if (!IsLoadEml)
                 {
-                    // Skipped for IsLoadEml. The time is stored as DateTime.ToString text, so its
-                    // format follows the current culture.
+                    // Skipped for IsLoadEml. The time is stored as a date value.
                     if (p_sysEmail.DeferredDeliveryTime != DateTime.MinValue && p_sysEmail.DeferredDeliveryTime != DateTime.MaxValue)
                     {
-                        MapiProperty objMapiProperty = new MapiProperty(MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, Encoding.Unicode.GetBytes(p_sysEmail.DeferredDeliveryTime.ToString()));
+                        MapiProperty objMapiProperty = new MapiProperty(MapiPropertyTag.PR_DEFERRED_DELIVERY_TIME, convertDateTime(p_sysEmail.DeferredDeliveryTime));
                         p_Messageobj.SetProperty(objMapiProperty);
                         objMapiProperty = null;
                     }
@@ -167,10 +166,10 @@ namespace PSTWriter
                 if (!IsLoadEml)
                 {
                     // As with the deferred delivery time, this is skipped for IsLoadEml and stored
-                    // as culture-formatted text.
+                    // as a date value.
                     if (p_sysEmail.ExpiryTime != DateTime.MinValue && p_sysEmail.ExpiryTime != DateTime.MaxValue)
                     {
-                        MapiProperty objMapiProperty = new MapiProperty(MapiPropertyTag.PR_EXPIRY_TIME, Encoding.Unicode.GetBytes(p_sysEmail.ExpiryTime.ToString()));
+                        MapiProperty objMapiProperty = new MapiProperty(MapiPropertyTag.PR_EXPIRY_TIME, convertDateTime(p_sysEmail.ExpiryTime));
                         p_Messageobj.SetProperty(objMapiProperty);
                         objMapiProperty = null;
                     }
@@ -221,7 +220,7 @@ namespace PSTWriter
                 if (p_sysEmail.LastModificationTime != DateTime.MinValue && p_sysEmail.LastModificationTime != DateTime.MaxValue)
                 {
                     MapiProperty objMapiProperty = new MapiProperty(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, convertDateTime(p_sysEmail.LastModificationTime));
-                    p_Messageobj.Properties.Add(MapiPropertyTag.PR_LAST_MODIFICATION_TIME, objMapiProperty);
+                    p_Messageobj.SetProperty(objMapiProperty);
                     objMapiProperty = null;
                 }
 
@@ -414,6 +413,7 @@ namespace PSTWriter
                 objlinkedResource = new Aspose.Email.LinkedResource(f_objAttach.Attachment_Path);
                 objlinkedResource.ContentId = f_objAttach.ContentID;
                 f_ObjMailMessage.LinkedResources.Add(objlinkedResource);
+                objlinkedResource = null;
                 return;
             }
             catch (Exception ex)
@@ -532,7 +532,9 @@ namespace PSTWriter
                 m_EmbImagePlainView = Aspose.Email.AlternateView.CreateAlternateViewFromString(p_ObjMailMessage.Body, null, "text/plain");
                 m_EmbImageHtmlView = Aspose.Email.AlternateView.CreateAlternateViewFromString(p_ObjMailMessage.Body, null, "text/html");
                 p_ObjMailMessage.AlternateViews.Add(m_EmbImagePlainView);
+                m_EmbImagePlainView = null;
                 p_ObjMailMessage.AlternateViews.Add(m_EmbImageHtmlView);
+                m_EmbImageHtmlView = null;
                 return;
             }
             catch (Exception ex)
