@@ -792,6 +792,7 @@ namespace PSTWriter
 
                         l_objAppointment.StartTimeZone = p_AppointmentObj.StartTimeZone;
                         l_objAppointment.Summary = p_AppointmentObj.Subject;
+                        bool l_blAddFailed = false;
                         try
                         {
                             // A unique temporary name keeps concurrent or repeated exports from
@@ -831,12 +832,14 @@ namespace PSTWriter
 
 
                             }
-                            // Errors anywhere in this round trip are ignored. The item is then
-                            // missing from the folder, but the method still returns true.
+                            // Errors anywhere in this round trip are logged. The item is then
+                            // missing from the folder, and the method returns false.
                             l_objFolderInfo.AddMessage(mapiMessage);
                         }
                         catch (Exception e)
                         {
+                            m_objLogFile.LogError("ASPOSEWriter", "saveAppoinmentToPST", e);
+                            l_blAddFailed = true;
                         }
                         try
                         {
@@ -845,6 +848,10 @@ namespace PSTWriter
                             if (File.Exists(fileName)) File.Delete(fileName);
                         }
                         catch { }
+                        if (l_blAddFailed)
+                        {
+                            return false;
+                        }
 
                     }
                 }
