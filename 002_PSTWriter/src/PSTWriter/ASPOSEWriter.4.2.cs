@@ -910,9 +910,9 @@ namespace PSTWriter
                 l_objYearRecurr.EndDate = p_AppointmentObj.RecurrenceObject.RecurrenceEndDate;
                 l_objYearRecurr.Interval = l_objYear.Interval;
                 l_objYearRecurr.Occurs = l_objYear.Occurrence;
-                // Day and month numbers are cast directly to the calendar enums. For example, a
-                // start on the 14th of month 3 gives StartDay 14 and StartMonth 3.
-                l_objYearRecurr.StartDay = (CalendarDay)(p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Day);
+                // The start's weekday gives StartDay, and its month number is cast to StartMonth.
+                // For example, a start on Tuesday the 14th of month 3 gives Tuesday and 3.
+                l_objYearRecurr.StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 l_objYearRecurr.StartMonth = (CalendarMonth)(p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Month);
                 l_objYearRecurr.StartOffset = l_objYear.WeekDaysInNumber;
                 // Week positions First to Last map one to one. Any other value gives

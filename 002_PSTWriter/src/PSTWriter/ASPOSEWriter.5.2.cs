@@ -26,7 +26,7 @@ namespace PSTWriter
                     EndDate = p_AppointmentObj.RecurrenceObject.RecurrenceEndDate,
                     Interval = pMonthly.Interval,
                     Occurs = pMonthly.Occurrence,
-                    StartDay = (CalendarDay)p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Day,
+                    StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString()),
                     StartOffset = pMonthly.Week
                 };
                 // Week_Day must match the exact, case-sensitive English day name. Any other value,
@@ -119,7 +119,7 @@ namespace PSTWriter
                     }
                 }
                 monthlyPattern.StartDays = lstCalenArr;
-                monthlyPattern.WeekStart = (CalendarDay)p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Day;
+                monthlyPattern.WeekStart = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 p_objAppointment.Recurrence = monthlyPattern;
             }
             catch (Exception exception)
@@ -141,7 +141,7 @@ namespace PSTWriter
                 // negative value wraps to a very large number.
                 f_objWeekly.Period = (uint)pWeekly.Interval;
                 f_objWeekly.OccurrenceCount = (uint)pWeekly.Occurrence;
-                f_objWeekly.WeekStartDay = (DayOfWeek)p_TaskObj.ObjectRecurrence.RecurrenceStartDate.Day;
+                f_objWeekly.WeekStartDay = p_TaskObj.ObjectRecurrence.RecurrenceStartDate.DayOfWeek;
             }
             catch (Exception exception)
             {

@@ -27,7 +27,7 @@ namespace App.PstExport
                 l_eml_YearlyRecurrencePattern.Interval = l_Calendar_YearlyRecurrencePattern.Interval;
                 l_eml_YearlyRecurrencePattern.Occurs = l_Calendar_YearlyRecurrencePattern.Occurrence;
                 // Day and month come from the recurrence start date, not from the yearly pattern.
-                l_eml_YearlyRecurrencePattern.StartDay = (CalendarDay)p_AppItem.RecurrenceObject.RecurrenceStartDate.Day;
+                l_eml_YearlyRecurrencePattern.StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 l_eml_YearlyRecurrencePattern.StartMonth = (CalendarMonth)p_AppItem.RecurrenceObject.RecurrenceStartDate.Month;
                 l_eml_YearlyRecurrencePattern.StartOffset = l_Calendar_YearlyRecurrencePattern.WeekDaysInNumber;
                 // Any Weeks value other than these five gives DayPosition.None.
@@ -71,7 +71,7 @@ namespace App.PstExport
                 l_eml_MonthlyRecurrencePatter.EndDate = p_AppItem.RecurrenceObject.RecurrenceEndDate;
                 l_eml_MonthlyRecurrencePatter.Interval = l_Calendar_MonthlyRecurrencePattern.Interval;
                 l_eml_MonthlyRecurrencePatter.Occurs = l_Calendar_MonthlyRecurrencePattern.Occurrence;
-                l_eml_MonthlyRecurrencePatter.StartDay = (CalendarDay)p_AppItem.RecurrenceObject.RecurrenceStartDate.Day;
+                l_eml_MonthlyRecurrencePatter.StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 l_eml_MonthlyRecurrencePatter.StartOffset = l_Calendar_MonthlyRecurrencePattern.Week;
                 // Any other text, including null, gives DayPosition.None.
                 switch (l_Calendar_MonthlyRecurrencePattern.Week_Day)
