@@ -172,7 +172,7 @@ namespace PSTWriter
                     }
                 }
                 p_objWeekly.StartDays = p_Sterting;
-                p_objWeekly.WeekStart = (CalendarDay)p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Day;
+                p_objWeekly.WeekStart = (CalendarDay)p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.DayOfWeek;
                 p_objAppointment.Recurrence = p_objWeekly;
             }
             catch (Exception)
