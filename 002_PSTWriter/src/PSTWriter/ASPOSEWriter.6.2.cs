@@ -405,12 +405,14 @@ namespace PSTWriter
                     catch
                     {
                     }
-                    // The contact is written to VCF in memory and loaded back as a message. The
-                    // follow-up flag and reminder options are then applied to that loaded message.
+                    // The contact is written to MSG in memory and loaded back as a message. The
+                    // follow-up flag and reminder options are then applied to that loaded message,
+                    // which is the item filed below when this block succeeds.
+                    Aspose.Email.Mapi.MapiMessage objOptionsMessage = null;
                     try
                     {
                         System.IO.MemoryStream objStream = new System.IO.MemoryStream();
-                        objMapiContact.Save(objStream, Aspose.Email.Mapi.ContactSaveFormat.Vcf);
+                        objMapiContact.Save(objStream, Aspose.Email.Mapi.ContactSaveFormat.Msg);
                         // The stream must be rewound to the start after Save. Without this, Load
                         // would read from the end and find no data.
                         objStream.Position = 0;
@@ -426,14 +428,15 @@ namespace PSTWriter
                         {
                             // Categories are split on commas and semicolons, and empty pieces are
                             // dropped. For example, "Work;;Friends, VIP" gives "Work", "Friends"
-                            // and " VIP", keeping the leading space. This runs after the VCF save,
-                            // so the categories are set only on objMapiContact, which is the
-                            // object filed below.
+                            // and " VIP", keeping the leading space. This runs after the MSG save,
+                            // so the categories are set on both objMapiContact and the loaded
+                            // message.
                             if (!string.IsNullOrEmpty(p_ContactItemObj.Categories))
                             {
                                 char[] sep = { ',', ';' };
                                 string[] categories = p_ContactItemObj.Categories.Split(sep, StringSplitOptions.RemoveEmptyEntries);
                                 objMapiContact.Categories = categories;
+                                message.Categories = categories;
                             }
                         }
                         catch (Exception ex)
@@ -443,6 +446,7 @@ namespace PSTWriter
                         // Any failure in this block, including the VCF round trip, is swallowed.
                         // The contact is still added below, just without this step.
                         Aspose.Email.Mapi.FollowUpManager.SetOptions(message, options);
+                        objOptionsMessage = message;
                     }
                     catch { }
                     // The folder is switched to the contact class before the add and restored
@@ -456,7 +460,10 @@ namespace PSTWriter
                     catch { }
                     // This add sits outside any inner try block. If it throws, the outer handler
                     // logs it and returns false, and the restore below is skipped.
-                    objFolder.AddMapiMessageItem(objMapiContact);
+                    if (objOptionsMessage != null)
+                        objFolder.AddMessage(objOptionsMessage);
+                    else
+                        objFolder.AddMapiMessageItem(objMapiContact);
 
                     //Change Container class type back
                     try
