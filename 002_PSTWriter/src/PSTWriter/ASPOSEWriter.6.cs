@@ -431,6 +431,9 @@ namespace PSTWriter
                                 m_objLogFile.LogError("ASPOSEWriter", "saveContactItemToPST", "Error while adding categories to Contacts :- " + exp.Message);
                             }
                             FollowUpManager.SetOptions(objMessage, objFollowUp);
+                            string[] arstrContactCategories = obj.Categories;
+                            obj = (MapiContact)objMessage.ToMapiMessageItem();
+                            obj.Categories = arstrContactCategories;
                         }
                         catch
                         {
