@@ -340,11 +340,10 @@ namespace PSTWriter
                 try
                 {
 
-                    // These two assignments run after everything copied from the source item, so
-                    // every saved task ends up Assigned and DelegatedTask. The History value from
-                    // line 69 and the Ownership value from line 189 never reach the PST.
-                    mapiTask.History = MapiTaskHistory.Assigned;
-                    mapiTask.Users.Ownership = MapiTaskOwnership.DelegatedTask;
+                    // These two assignments run after everything copied from the source item and
+                    // apply the source History and Ownership values once more.
+                    mapiTask.History = (MapiTaskHistory)p_objTaskItem.TaskHistory;
+                    mapiTask.Users.Ownership = (MapiTaskOwnership)p_objTaskItem.Ownership;
 
 
                     //add info to task pst folder

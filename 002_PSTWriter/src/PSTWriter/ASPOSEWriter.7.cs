@@ -731,10 +731,9 @@ namespace PSTWriter
 
             try
             {
-                // Always overwrites the History and Ownership copied from the item earlier, so
-                // every stored task is saved as Assigned and AssignersCopy.
-                objMapiTask.History = MapiTaskHistory.Assigned;
-                objMapiTask.Users.Ownership = MapiTaskOwnership.AssignersCopy;
+                // Applies the History and Ownership copied from the item earlier once more.
+                objMapiTask.History = (MapiTaskHistory)p_objTaskItem.TaskHistory;
+                objMapiTask.Users.Ownership = (MapiTaskOwnership)p_objTaskItem.Ownership;
                 try
                 {
                     // Same temporary container-class switch as for journals, this time to
