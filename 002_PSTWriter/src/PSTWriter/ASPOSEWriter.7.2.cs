@@ -151,9 +151,9 @@ namespace PSTWriter
                                 wPaterm.EndDate = p_objTaskItem.ObjectRecurrence.RecurrenceEndDate;
                                 //assign weeklt recurrence
                                 AssignWeeklyRec_task(p_objTaskItem, ref wPaterm);
-                                wPaterm.OccurrenceCount = (uint)p_objTaskItem.ObjectRecurrence.YearlyRecurrence.Occurrence;
+                                wPaterm.OccurrenceCount = (uint)p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.Occurrence;
 
-                                wPaterm.Period = (uint)p_objTaskItem.ObjectRecurrence.YearlyRecurrence.Interval;
+                                wPaterm.Period = (uint)p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.Interval;
                                 patern = wPaterm;
 
                                 break;

@@ -500,8 +500,8 @@ namespace PSTWriter
                             mWeekly.EndDate = p_objTaskItem.ObjectRecurrence.RecurrenceEndDate;
                             AssignWeeklyRec_task(p_objTaskItem, ref mWeekly);
 
-                            mWeekly.OccurrenceCount = (uint)p_objTaskItem.ObjectRecurrence.YearlyRecurrence.Occurrence;
-                            mWeekly.Period = (uint)p_objTaskItem.ObjectRecurrence.YearlyRecurrence.Interval;
+                            mWeekly.OccurrenceCount = (uint)p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.Occurrence;
+                            mWeekly.Period = (uint)p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.Interval;
                             objRecurrence = mWeekly;
                             break;
                         case 3:
