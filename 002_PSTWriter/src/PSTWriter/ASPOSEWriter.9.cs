@@ -73,8 +73,8 @@ namespace PSTWriter
             else
             {
                 objDailyPattern.EndType = MapiCalendarRecurrenceEndType.EndAfterDate;
-                // The end date is the appointment's own End, not a separate recurrence end.
-                objDailyPattern.EndDate = p_AppointmentObj.End;
+                // The end date is the recurrence's own end date, not the appointment's End.
+                objDailyPattern.EndDate = p_AppointmentObj.RecurrenceObject.RecurrenceEndDate;
             }
             
             objDailyPattern.StartDate = p_AppointmentObj.Start;
