@@ -22,7 +22,7 @@ namespace PSTWriter
         public string m_pstCurrentFolderType = null;
         internal string m_tempStoragePath = null;
         public string m_originalPSTFileName = null;
-        internal static bool m_isMultipartExport = false;
+        internal bool m_isMultipartExport = false;
         internal string m_ExportJobTitle = string.Empty;
         internal string m_DestinationMutliPartExportCSV = string.Empty;
         internal Dictionary<string, string> m_mappingPoolForMultiExprt = null;
@@ -40,8 +40,6 @@ namespace PSTWriter
             string l_methodName = "ASPOSEWriter";
             try
             {
-                // This flag is static, so constructing another writer changes the mode for every
-                // instance.
                 m_isMultipartExport = p_isExportMultipart;
                 bool l_isCreated = false;
                 m_objLogFile = new Logger.ExceptionLogger("ASPOSEManager");
@@ -146,6 +144,8 @@ namespace PSTWriter
                         string fileNameWithoutExt = p_filePath.Substring(0, p_filePath.LastIndexOf('.'));
                         l_fileName = fileNameWithoutExt + " (" + i++ + ").pst";
                     }
+                    if (m_ObjPersonalStorage != null)
+                        m_ObjPersonalStorage.Dispose();
                     // The store is created in Unicode format.
                     m_ObjPersonalStorage = PersonalStorage.Create(l_fileName, FileFormatVersion.Unicode);
                     l_Created = true;

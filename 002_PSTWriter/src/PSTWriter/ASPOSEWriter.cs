@@ -30,9 +30,9 @@ namespace PSTWriter
         internal string m_tempStoragePath;
         public string m_originalPSTFileName;
         /// <summary>
-        /// Static, so every instance shares the value set by the most recent constructor.
+        /// Set by the constructor of this instance.
         /// </summary>
-        internal static bool m_isMultipartExport;
+        internal bool m_isMultipartExport;
         internal string m_ExportJobTitle;
         internal string m_DestinationMutliPartExportCSV; 
         internal Dictionary<string , string > m_mappingPoolForMultiExprt;
@@ -73,8 +73,8 @@ namespace PSTWriter
                 else
                     m_objLogFile.LogError("ASPOSEWriter", strMethodName, "PST file not created sucessfully. ");
 
-                // Both fields hold the requested path, even when CreatePST used a numbered name.
-                m_pstFileName = p_filePath;
+                // m_originalPSTFileName holds the requested path; m_pstFileName keeps any numbered name CreatePST used.
+                m_pstFileName = result ? m_pstFileName : p_filePath;
                 m_originalPSTFileName = p_filePath;
                 m_PSTMaxFileSize = p_PSTMaxFileSize;
 
@@ -114,12 +114,13 @@ namespace PSTWriter
                         tempFilePath = p_filePath.Substring(0, p_filePath.LastIndexOf('.')) + " (" + tempCount++ + ").pst";
                     }
 
+                    if (m_ObjPersonalStorage != null)
+                        m_ObjPersonalStorage.Dispose();
                     m_ObjPersonalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempFilePath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                     result = true;
                     m_pstFileName = tempFilePath;
-                    // m_pstFileNAME keeps the path actually created. m_pstFileName is reset to the
-                    // requested path further down, so the two differ when a numbered name was
-                    // used.
+                    // m_pstFileNAME keeps the path actually created, and m_pstFileName points to
+                    // the same path.
                     m_pstFileNAME = tempFilePath;
                     try
                     {
@@ -207,7 +208,7 @@ namespace PSTWriter
                         m_objLogFile.LogError("ASPOSEWriter", strMethodName, " Error while creating PredefinedFolder in " + p_filePath + " due to :- " + exp.Message);
                     }
                     result = true;
-                    m_pstFileName = p_filePath;
+                    m_pstFileName = tempFilePath;
                     // The store's display name comes from the requested path, not from any
                     // numbered name.
                     m_ObjPersonalStorage.Store.ChangeDisplayName(System.IO.Path.GetFileNameWithoutExtension(p_filePath));
@@ -316,6 +317,7 @@ namespace PSTWriter
                     itemInfo.ReaderID = readerId;
                     try
                     {
+                        result = false;
                         if (item != null)
                         {
                             // FolderPath is passed by ref, so a path rewritten for a mail item
