@@ -157,7 +157,7 @@ namespace PSTWriter
                                     // Only the last segment gets the container class. Intermediate
                                     // folders are created untyped, and a folder found through the
                                     // catch branch keeps whatever class it already has.
-                                    if ((i + 1) == l_arr.Length)
+                                    if (string.Join(string.Empty, l_arr, i + 1, l_arr.Length - i - 1).Length == 0)
                                         l_objInnerFolder = foldeInfo.AddSubFolder(folderName, p_strFolderType);
                                     else
                                         l_objInnerFolder = foldeInfo.AddSubFolder(folderName);
@@ -233,15 +233,14 @@ namespace PSTWriter
                     for (int i = 0; i < p_objParams.Length; i++)
                     {
                         ItemInfo objItemInfo = new ItemInfo();
+                        p_blnStatus = false;
                         l_strReaderID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                         objItemInfo.FolderPath = pstFolderPath;
                         objItemInfo.ReaderID = l_strReaderID;
                         try
                         {
 
-                            // An entry whose objGenericMsgItem is null does not call Add, so
-                            // p_blnStatus keeps its value from the previous item. A null entry
-                            // after a success is reported as a success, and a first null entry is
+                            // An entry whose objGenericMsgItem is null does not call Add and is
                             // reported as a failure.
                             if (p_objParams[i].objGenericMsgItem != null)
                             {
@@ -276,13 +275,14 @@ namespace PSTWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError("ASPOSEWriter", FUNC_NAME + " Inner", " Exception :" + ex);
+                status = false;
             }
             finally
             {
                 p_objFolder = null;
             }
             // The result is true when every item succeeded or the batch was empty or null. A
-            // failure outside the loop is only logged and can still return true.
+            // failure outside the loop is logged and returns false.
             return status;
         }
 

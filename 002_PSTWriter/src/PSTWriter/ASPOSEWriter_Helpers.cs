@@ -67,7 +67,7 @@ namespace PSTWriter
                                 //e.g.\Sent\People\Saved, then object is cleared for Sent and then retrived for People and then
                                 //cleared  again and set for Saved. Clearing is required because in Outlook folders can be there
                                 //with same name but under different subfolders.
-                                if (FoldInd + 1 == strrdFiles.Length)
+                                if (string.Join(string.Empty, strrdFiles, FoldInd + 1, strrdFiles.Length - FoldInd - 1).Length == 0)
                                 {
                                     //search for the folder filty is it reaches end of root-subfolder hierarchy
                                     objOutFol = objOwner.AddSubFolder(strEachFolderPath, p_strFolderType);
