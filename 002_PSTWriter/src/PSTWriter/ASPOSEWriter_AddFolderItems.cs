@@ -154,6 +154,7 @@ namespace PSTWriter
                                         continue;
                                     folderName = l_arr[i];
                                     folderName = RemoveInvalidCharsFromFileName(folderName);
+                                    folderName = folderName.Replace("%2F", "/").Replace("%5C", @"\").Replace("%25", "%");
                                     // Only the last segment gets the container class. Intermediate
                                     // folders are created untyped, and a folder found through the
                                     // catch branch keeps whatever class it already has.

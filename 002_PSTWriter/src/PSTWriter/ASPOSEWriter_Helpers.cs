@@ -61,7 +61,7 @@ namespace PSTWriter
                             {
                                 if (strrdFiles[FoldInd].Length == 0)
                                     continue;
-                                strEachFolderPath = strrdFiles[FoldInd];
+                                strEachFolderPath = strrdFiles[FoldInd].Replace("%2F", "/").Replace("%5C", "\\").Replace("%25", "%");
                                 strEachFolderPath = RemoveInvalidCharsFromFileName(strEachFolderPath);
                                 //If if a key is found in StrFolPath, then object is cleared. For example if StrFolPath is
                                 //e.g.\Sent\People\Saved, then object is cleared for Sent and then retrived for People and then
@@ -157,6 +157,7 @@ namespace PSTWriter
                         // Each entry gets its own ItemInfo, so every success or failure callback
                         // carries its own folder path, reader ID and error text.
                         TORTEZA.Writer.ItemInfo ItemInfo = new ItemInfo();
+                        saved = false;
                         strReaderID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                         // strReaderID and FolderPath added in success handler so that it can be captured in onsuccess call back
                         ItemInfo.FolderPath = FolderPath;
@@ -193,6 +194,7 @@ namespace PSTWriter
             catch (Exception exAddFolderItems)
             {
                 // Errors outside the per-item loop are logged and not rethrown.
+                success = false;
                 m_objLogFile.LogError("ASPOSEWriter", strMethodName + " Inner", " Exception :" + exAddFolderItems);
             }
             finally
