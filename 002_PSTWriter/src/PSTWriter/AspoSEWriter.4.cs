@@ -607,6 +607,7 @@ namespace PSTWriter
 			p_sd = DateTime.MinValue;
 			p_ed = DateTime.MaxValue;
 			String msg_file = null;
+			bool blSaved = true;
 			Appointment objAppointment = null;
 			FolderInfo comb_folder = null;
 			MapiRecipientCollection objMapiReCollection = new MapiRecipientCollection();
@@ -724,10 +725,10 @@ namespace PSTWriter
 							}
 							else
 							{
-								msg_file = GetLocalFileName(p_AppointmentObj.Subject);
+								msg_file = GetLocalFileName(p_AppointmentObj.Subject) + "_" + Guid.NewGuid().ToString("N") + ".ics";
 							}
-							// Any failure in this block is ignored. The item is then not added,
-							// yet the method still returns true.
+							// Any failure in this block is logged, the item is not added and the
+							// method returns false.
 							objAppointment.Save(msg_file, AppointmentSaveFormat.Ics);
 							Appointment objAppoint = Appointment.Load(msg_file);
 							MailMessage objMailMessage = new MailMessage();
@@ -752,8 +753,10 @@ namespace PSTWriter
 							comb_folder.AddMessage(objMapiMessage);
 						}
 						//catch block for capturing exception.
-						catch (Exception)
-						{	
+						catch (Exception ex)
+						{
+							m_objLogFile.LogError("ASPOSEWriter", "saveAppoinmentToPST", ex);
+							blSaved = false;
 
 						}
 						try
@@ -775,7 +778,7 @@ namespace PSTWriter
 				m_objLogFile.LogError("ASPOSEWriter", "saveAppoinmentToPST", ex);
 				return false;
 			}
-			return true;
+			return blSaved;
 		}
 
 		/// <summary>
