@@ -246,15 +246,18 @@ namespace TORTEZA.ADExchangeManager
                     newUserEntry.Properties[Constants.UserProperties.UserPrincipalName].Value = p_userObj.SamAccountName;
                     newUserEntry.Properties[Constants.UserProperties.Mail].Value = samAccountName + "@" + p_userObj.domainName;
                     newUserEntry.CommitChanges();
-
-                    int val = (int)newUserEntry.Properties[Constants.UserProperties.UserAccountControl].Value;
-                    newUserEntry.Properties[Constants.UserProperties.UserAccountControl].Value = val & ~2;
-                    newUserEntry.CommitChanges();
                     //CREATE THE ACCOUNT
                     bResult = true;
 
                     //User Password
                     bResult = SetUserPassword(p_exchUserCredentials.UserAdmin.UserName, p_exchUserCredentials.UserAdmin.Password, p_userObj.SamAccountName, p_exchUserCredentials.UserObj.passWord);
+
+                    if (bResult)
+                    {
+                        int val = (int)newUserEntry.Properties[Constants.UserProperties.UserAccountControl].Value;
+                        newUserEntry.Properties[Constants.UserProperties.UserAccountControl].Value = val & ~2;
+                        newUserEntry.CommitChanges();
+                    }
                 }
                 else
                 {
@@ -462,6 +465,8 @@ namespace TORTEZA.ADExchangeManager
                 //AD - is the Super User an OU Admin in Active Directory?
                 DirectoryEntry childEntry = OUEntry.Children.Add(UserName, Constants.Schema.USER);
                 childEntry.CommitChanges();
+                OUEntry.Children.Remove(childEntry);
+                bCheck = true;
             }
             catch (Exception ex)
             {
