@@ -885,6 +885,7 @@ namespace TORTEZA.MailExaminerCommon
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }
