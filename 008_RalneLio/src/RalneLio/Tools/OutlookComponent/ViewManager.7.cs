@@ -274,7 +274,7 @@ namespace RalneLio.Tools.OutlookComponent
                 p_MailExportParams.objGenericMsgItem = f_GenMailObj;
                 // PST and folder exports mirror the source folder under the destination. Other
                 // exports put every item straight into the destination folder.
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_MailExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath.TrimEnd('\\') + "\\" + p_FoldObj.m_folderPath.TrimStart('\\');
                 else
                     p_MailExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -323,7 +323,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = f_AppObj;
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -378,7 +378,7 @@ namespace RalneLio.Tools.OutlookComponent
                 // DestFolderPath and m_folderPath are joined with no separator added, so one of
                 // them must supply it. The same join is used for notes, tasks, journals and
                 // distribution lists.
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -431,7 +431,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_DistListObj;
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -485,7 +485,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_NoteObj;
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -538,7 +538,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_TaskObj;
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -591,7 +591,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_JournalObj;
-                if (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
