@@ -522,10 +522,12 @@ namespace RalneLio.Tools.OutlookComponent
                                 srcEMLFilesFolderPath = getFolderPathToExport(strFolderName);
                                 destinationFolderPathEML = CreateDestinationFolders(m_DestFolderPath, srcEMLFilesFolderPath);
                             }
-                            // This replaces the Folder built above. The new one has only its path
-                            // set.
+                            // This replaces the Folder built above. The new one keeps the same ID
+                            // and type and takes the updated path.
                             FoldObj = new Folder();
+                            FoldObj.m_objFolderID = foldID;
                             FoldObj.m_folderPath = srcEMLFilesFolderPath;
+                            FoldObj.m_FolderType = TORTEZA.SysMessagingItems.FolderType.MAIL;
                             int ijkCount = 0;
                             m_ItemNameForNamingCon = 0;
                             for (int RowCounter = 0; RowCounter < objTargetDT.Rows.Count; RowCounter++)
