@@ -56,9 +56,8 @@ namespace SelriVel.Migration.SysEmlReader
                     m_strEmlPath = p_strEmlPath;
                     if (File.Exists(p_strEmlPath))
                     {
-                        m_objChilkat.LoadEml(p_strEmlPath);
-                        // True means the file existed and LoadEml ran without throwing.
-                        blnVal = true;
+                        // True means the file existed and LoadEml reported success.
+                        blnVal = m_objChilkat.LoadEml(p_strEmlPath);
 
                     }
                     else
@@ -473,7 +472,7 @@ namespace SelriVel.Migration.SysEmlReader
                             objAttachment.Hidden = false;
                         else
                             objAttachment.Hidden = true;
-                        if (bytData.Length > 0)
+                        if (bytData != null && bytData.Length > 0)
                             objAttachment.FileSize = bytData.Length;
                         objAttachment.Attachment_ID = new AttachmentID(string.Empty, string.Empty, string.Empty, string.Empty, strSaveAttachment);
                         objAttachment.Extension = Path.GetExtension(strSaveAttachment);

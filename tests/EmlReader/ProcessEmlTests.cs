@@ -24,8 +24,8 @@ namespace Tests.EmlReader
             File.WriteAllText(strEml, "this is not a mail\r\njust some text\r\n");
 
             ProcessEml objReader = new ProcessEml();
-            // True means the file existed and loading it threw nothing, as ProcessEml says.
-            Assert.True(objReader.LoadEml(strEml, m_strDir));
+            // False: the file exists, but the mail component cannot parse it.
+            Assert.False(objReader.LoadEml(strEml, m_strDir));
             Mail objBack = objReader.ReadEmlProperty();
 
             Assert.Null(objBack.Subject);
