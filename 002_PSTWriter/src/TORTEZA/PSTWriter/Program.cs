@@ -3,7 +3,7 @@ namespace TORTEZA.PSTWriter
     /// <summary>
     /// Entry point with an empty body, so running the assembly directly does nothing.
     /// </summary>
-    internal class Module1
+    internal class Program
     {
         internal static void Main()
         {
