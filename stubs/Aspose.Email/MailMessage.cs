@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Email (a commercial library): the mail message types that 002 calls; .eml files are read by MimeKit.
+// Stand-in for Aspose.Email (a commercial library): the mail message types that PSTWriter calls; .eml files are read by MimeKit.
 using System;
 using System.Collections.Generic;
 using System.IO;

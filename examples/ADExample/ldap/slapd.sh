@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts or stops the OpenLDAP server that stands in for the domain controller of ADOperations (003).
+# Starts or stops the OpenLDAP server that stands in for the domain controller of ADOperations (TORTEZA.ADExchangeManager).
 #   slapd.sh start <run dir> <host> <port>   loads data.ldif into a new database under <run dir>, serves it on ldap://<host>:<port>
 #   slapd.sh stop <run dir>                  stops the server started in <run dir>
 set -euo pipefail

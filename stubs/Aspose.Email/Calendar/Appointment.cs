@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Email (a commercial library): the appointment and recurrence types that 002 calls; appointments are saved to and read from plain iCalendar text.
+// Stand-in for Aspose.Email (a commercial library): the appointment and recurrence types that PSTWriter calls; appointments are saved to and read from plain iCalendar text.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Email (a commercial library): the calendar, contact, task, journal, note and list items that 002 calls; each keeps what is set on it.
+// Stand-in for Aspose.Email (a commercial library): the calendar, contact, task, journal, note and list items that PSTWriter calls; each keeps what is set on it.
 using System;
 using System.Collections.Generic;
 using System.IO;

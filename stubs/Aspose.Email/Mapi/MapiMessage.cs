@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Email (a commercial library): MAPI message, property and attachment types that 002 calls; items keep what is set on them.
+// Stand-in for Aspose.Email (a commercial library): MAPI message, property and attachment types that PSTWriter calls; items keep what is set on them.
 using System;
 using System.Collections;
 using System.Collections.Generic;

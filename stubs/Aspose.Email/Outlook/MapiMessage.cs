@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Email (a commercial library): the older Aspose.Email.Outlook message types that 001's unused code names; they keep what is set on them.
+// Stand-in for Aspose.Email (a commercial library): the older Aspose.Email.Outlook message types that TORTEZA.MsgEngine's unused code names; they keep what is set on them.
 using System;
 using System.Collections.Generic;
 using System.IO;
