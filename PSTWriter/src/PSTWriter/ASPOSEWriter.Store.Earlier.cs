@@ -25,7 +25,7 @@ namespace PSTWriter
         double m_PSTMaxFileSize;
         Aspose.Email.Storage.Pst.PersonalStorage m_ObjPersonalStorage;
         public string m_pstFileName;
-        public string m_pstFileNAME;
+        public string m_createdPstFileName;
         public string m_pstCurrentFolderType;
         internal string m_tempStoragePath;
         public string m_originalPSTFileName;
@@ -119,9 +119,9 @@ namespace PSTWriter
                     m_ObjPersonalStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempFilePath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                     result = true;
                     m_pstFileName = tempFilePath;
-                    // m_pstFileNAME keeps the path actually created, and m_pstFileName points to
+                    // m_createdPstFileName keeps the path actually created, and m_pstFileName points to
                     // the same path.
-                    m_pstFileNAME = tempFilePath;
+                    m_createdPstFileName = tempFilePath;
                     try
                     {
                         if (m_ObjPersonalStorage != null)
@@ -570,7 +570,7 @@ namespace PSTWriter
                         }
                         newPSTFile = p_pstFileName.Substring(0, p_pstFileName.LastIndexOf("\\")) + "\\" + currentPSTName.Trim() + " (" + i+ ").pst"; 
                     }
-                    // CreatePST points m_pstFileName and m_pstFileNAME at the new file and adds
+                    // CreatePST points m_pstFileName and m_createdPstFileName at the new file and adds
                     // the standard folders to it.
                     if (!CreatePST(newPSTFile,SWCommon.Mode.Create))
                     {
@@ -629,7 +629,7 @@ namespace PSTWriter
                     f_InfoObj.EmlPath = mailItem.m_strEMLFilePath;
                     // Records the path of the file actually created, which may carry a "(n)"
                     // suffix.
-                    f_InfoObj.SavedFilePath = m_pstFileNAME;
+                    f_InfoObj.SavedFilePath = m_createdPstFileName;
                     if (objmailInfo.m_objMailID != null)
                     {
                         f_InfoObj.ExportedEntryID = objmailInfo.m_objMailID.GetUniqueID();
@@ -655,7 +655,7 @@ namespace PSTWriter
                     f_InfoObj.Subject = ((SysMsg.AppointmentItem)f_messageItem).Subject;
                     f_InfoObj.Type = Writer.ItemType.Appoinment;
                     f_InfoObj.EmlPath = ((SysMsg.AppointmentItem)f_messageItem).ICSPath;
-                    f_InfoObj.SavedFilePath = m_pstFileNAME;
+                    f_InfoObj.SavedFilePath = m_createdPstFileName;
                     f_InfoObj.ExportedEntryID = objAppoInfo.Appointment_ID.GetUniqueID();
                     f_InfoObj.MD5 = objAppoInfo.MD5;
                     f_InfoObj.SHA1 = objAppoInfo.SHA1;

@@ -18,7 +18,7 @@ namespace PSTWriter
         private double m_PSTMaxFileSize = TORTEZA.PSTWriter.CommonMessageLiterals.PSTMaxFileSizeLimit;
         private PersonalStorage m_ObjPersonalStorage = null;
         public string m_pstFileName = null;
-        public string m_pstFileNAME = null;
+        public string m_createdPstFileName = null;
         public string m_pstCurrentFolderType = null;
         internal string m_tempStoragePath = null;
         public string m_originalPSTFileName = null;
@@ -150,7 +150,7 @@ namespace PSTWriter
                     m_ObjPersonalStorage = PersonalStorage.Create(l_fileName, FileFormatVersion.Unicode);
                     l_Created = true;
                     m_pstFileName = l_fileName;
-                    m_pstFileNAME = l_fileName;
+                    m_createdPstFileName = l_fileName;
                     try
                     {
                         if (m_ObjPersonalStorage != null)
@@ -237,7 +237,7 @@ namespace PSTWriter
                     }
                     l_Created = true;
                     // From here on m_pstFileName holds the numbered name actually created;
-                    // m_pstFileNAME also keeps the created name and is what item
+                    // m_createdPstFileName also keeps the created name and is what item
                     // reports record as the saved file.
                     m_pstFileName = l_fileName;
                     // The display name is taken from the requested path, so numbered files keep
@@ -667,7 +667,7 @@ namespace PSTWriter
                         f_InfoObj.Subject = objSysMailItem.Subject;
                         f_InfoObj.Type = ItemType.EMAIL;
                         f_InfoObj.EmlPath = objSysMailItem.m_strEMLFilePath;
-                        f_InfoObj.SavedFilePath = m_pstFileNAME;
+                        f_InfoObj.SavedFilePath = m_createdPstFileName;
                         if (l_mailItem.m_objMailID != null)
                             f_InfoObj.ExportedEntryID = l_mailItem.m_objMailID.GetUniqueID();
                         f_InfoObj.MD5 = l_mailItem.MD5;
@@ -696,7 +696,7 @@ namespace PSTWriter
                         f_InfoObj.Subject = ((AppointmentItem)f_messageItem).Subject;
                         f_InfoObj.Type = ItemType.APPOINTMENT;
                         f_InfoObj.EmlPath = ((AppointmentItem)f_messageItem).ICSPath;
-                        f_InfoObj.SavedFilePath = m_pstFileNAME;
+                        f_InfoObj.SavedFilePath = m_createdPstFileName;
                         // This line has no null check, unlike the mail branch.
                         f_InfoObj.ExportedEntryID = l_apptItem.Appointment_ID.GetUniqueID();
                         f_InfoObj.MD5 = l_apptItem.MD5;
