@@ -66,7 +66,7 @@ namespace App.PstExport
                     FileNameMapping = new Dictionary<string, string>();
                 }
                 if (created)
-                    ErrorLog.LogError(className, className, "PST file " + (string) pstFilePath + " created sucessfully. ");
+                    ErrorLog.LogError(className, className, "PST file " + pstFilePath + " created sucessfully. ");
                 else
                     ErrorLog.LogError(className, className, "PST file not created sucessfully. ");
                 if (!created) PstFilePath = pstFilePath;
@@ -109,7 +109,7 @@ namespace App.PstExport
                     FileNameMapping = new Dictionary<string, string>();
                 }
                 if (created)
-                    ErrorLog.LogError(className, className, "PST file " + (string) pstFilePath + " created sucessfully. ");
+                    ErrorLog.LogError(className, className, "PST file " + pstFilePath + " created sucessfully. ");
                 else
                     ErrorLog.LogError(className, className, "PST file not created sucessfully. ");
                 if (!created) PstFilePath = pstFilePath;
