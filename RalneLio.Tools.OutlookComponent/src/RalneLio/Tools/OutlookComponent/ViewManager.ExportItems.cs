@@ -111,6 +111,15 @@ namespace RalneLio.Tools.OutlookComponent
             }
         }
 
+        /// <summary>
+        /// PST and folder exports mirror the source folder under the destination. A single PST
+        /// item's destination already holds its folder (ExportSingleItem joins it in).
+        /// </summary>
+        static bool MirrorsSourceFolder(RalneLio.Tools.OutlookComponent.Common.ExportInfo p_ExpInfo)
+        {
+            return (m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ExportMail(TORTEZA.SysMessagingItems.MailID p_MailIDObj, Folder p_FoldObj, RalneLio.Tools.OutlookComponent.Common.ExportInfo p_ExpInfo)
         {
@@ -274,7 +283,7 @@ namespace RalneLio.Tools.OutlookComponent
                 p_MailExportParams.objGenericMsgItem = f_GenMailObj;
                 // PST and folder exports mirror the source folder under the destination. Other
                 // exports put every item straight into the destination folder.
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_MailExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath.TrimEnd('\\') + "\\" + p_FoldObj.m_folderPath.TrimStart('\\');
                 else
                     p_MailExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -323,7 +332,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = f_AppObj;
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -378,7 +387,7 @@ namespace RalneLio.Tools.OutlookComponent
                 // DestFolderPath and m_folderPath are joined with no separator added, so one of
                 // them must supply it. The same join is used for notes, tasks, journals and
                 // distribution lists.
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -431,7 +440,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_DistListObj;
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -485,7 +494,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_NoteObj;
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -538,7 +547,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_TaskObj;
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
@@ -591,7 +600,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
                 p_ExportParams.objGenericMsgItem = p_JournalObj;
-                if ((m_ExportType == RalneLio.Tools.OutlookComponent.Common.ExportAs.PST && p_ExpInfo.ExportType != RalneLio.Tools.OutlookComponent.Common.ExportType.ExpCurrentItem) || p_ExpInfo.ExportType == RalneLio.Tools.OutlookComponent.Common.ExportType.ExpFolders)
+                if (MirrorsSourceFolder(p_ExpInfo))
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath + p_FoldObj.m_folderPath;
                 else
                     p_ExportParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
