@@ -472,7 +472,8 @@ namespace PSTWriter
                         case 0:
                             MapiCalendarDailyRecurrencePattern mDaily = new MapiCalendarDailyRecurrencePattern();
                             mDaily.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
-                            mDaily.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                            mDaily.EndType = p_objTaskItem.ObjectRecurrence.DailyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                : p_objTaskItem.ObjectRecurrence.DailyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                             mDaily.PatternType = MapiCalendarRecurrencePatternType.Day;
                             mDaily.StartDate = p_objTaskItem.ObjectRecurrence.RecurrenceStartDate;
                             mDaily.EndDate = p_objTaskItem.ObjectRecurrence.RecurrenceEndDate;
@@ -483,7 +484,8 @@ namespace PSTWriter
                         case 2:
                             MapiCalendarMonthlyRecurrencePattern mMonthly = new MapiCalendarMonthlyRecurrencePattern();
                             mMonthly.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
-                            mMonthly.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                            mMonthly.EndType = p_objTaskItem.ObjectRecurrence.MonthlyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                : p_objTaskItem.ObjectRecurrence.MonthlyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                             mMonthly.PatternType = MapiCalendarRecurrencePatternType.Month;
                             mMonthly.StartDate = p_objTaskItem.ObjectRecurrence.RecurrenceStartDate;
                             mMonthly.EndDate = p_objTaskItem.ObjectRecurrence.RecurrenceEndDate;
@@ -494,7 +496,8 @@ namespace PSTWriter
                         case 1:
                             MapiCalendarWeeklyRecurrencePattern mWeekly = new MapiCalendarWeeklyRecurrencePattern();
                             mWeekly.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
-                            mWeekly.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                            mWeekly.EndType = p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                : p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                             mWeekly.PatternType = MapiCalendarRecurrencePatternType.Week;
                             mWeekly.StartDate = p_objTaskItem.ObjectRecurrence.RecurrenceStartDate;
                             mWeekly.EndDate = p_objTaskItem.ObjectRecurrence.RecurrenceEndDate;

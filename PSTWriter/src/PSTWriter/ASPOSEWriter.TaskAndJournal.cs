@@ -103,7 +103,8 @@ namespace PSTWriter
 
                                 patern.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
 
-                                patern.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                                patern.EndType = p_objTaskItem.ObjectRecurrence.DailyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                    : p_objTaskItem.ObjectRecurrence.DailyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                                 // Pattern type.
                                 patern.PatternType = MapiCalendarRecurrencePatternType.Day;
                                 // Start date.
@@ -123,7 +124,8 @@ namespace PSTWriter
 
                                 patern.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
 
-                                patern.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                                patern.EndType = p_objTaskItem.ObjectRecurrence.MonthlyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                    : p_objTaskItem.ObjectRecurrence.MonthlyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                                 // Pattern type.
                                 patern.PatternType = MapiCalendarRecurrencePatternType.Month;
                                 // Start date.
@@ -142,7 +144,8 @@ namespace PSTWriter
 
                                 wPaterm.CalendarType = MapiCalendarRecurrenceCalendarType.Default;
 
-                                wPaterm.EndType = (MapiCalendarRecurrenceEndType)p_objTaskItem.RecurrenceType;
+                                wPaterm.EndType = p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.NoEndDate ? MapiCalendarRecurrenceEndType.NeverEnd
+                                    : p_objTaskItem.ObjectRecurrence.WeeklyRecurrence.EndAfter ? MapiCalendarRecurrenceEndType.EndAfterNOccurrences : MapiCalendarRecurrenceEndType.EndAfterDate;
                                 // Pattern type.
                                 wPaterm.PatternType = MapiCalendarRecurrencePatternType.Week;
                                 // Start date.

@@ -45,21 +45,24 @@ namespace App.PstExport {
             case 0:
               recurrencePattern = new Aspose.Email.Mapi.MapiCalendarDailyRecurrencePattern();
               recurrencePattern.CalendarType = Aspose.Email.Mapi.MapiCalendarRecurrenceCalendarType.Default;
-              // EndType is cast from the recurrence type number, so for example daily (0) gives
-              // end type 0.
-              recurrencePattern.EndType = ( Aspose.Email.Mapi.MapiCalendarRecurrenceEndType) taskItem. RecurrenceType;
+              // EndType comes from the pattern's own end flags: no end date, an end after its
+              // occurrences, else its end date.
+              recurrencePattern.EndType = taskItem. ObjectRecurrence. DailyRecurrence. NoEndDate ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.NeverEnd
+                : taskItem. ObjectRecurrence. DailyRecurrence. EndAfter ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterNOccurrences : Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterDate;
               recurrencePattern.PatternType = Aspose.Email.Mapi.MapiCalendarRecurrencePatternType.Day;
               break;
             case 2:
               recurrencePattern = new Aspose.Email.Mapi.MapiCalendarMonthlyRecurrencePattern();
               recurrencePattern.CalendarType = Aspose.Email.Mapi.MapiCalendarRecurrenceCalendarType.Default;
-              recurrencePattern.EndType = ( Aspose.Email.Mapi.MapiCalendarRecurrenceEndType) taskItem. RecurrenceType;
+              recurrencePattern.EndType = taskItem. ObjectRecurrence. MonthlyRecurrence. NoEndDate ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.NeverEnd
+                : taskItem. ObjectRecurrence. MonthlyRecurrence. EndAfter ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterNOccurrences : Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterDate;
               recurrencePattern.PatternType = Aspose.Email.Mapi.MapiCalendarRecurrencePatternType.Month;
               break;
             case 1:
               Aspose.Email.Mapi.MapiCalendarWeeklyRecurrencePattern weeklyPattern = new Aspose.Email.Mapi.MapiCalendarWeeklyRecurrencePattern();
               weeklyPattern.CalendarType = Aspose.Email.Mapi.MapiCalendarRecurrenceCalendarType.Default;
-              weeklyPattern.EndType = ( Aspose.Email.Mapi.MapiCalendarRecurrenceEndType) taskItem. RecurrenceType;
+              weeklyPattern.EndType = taskItem. ObjectRecurrence. WeeklyRecurrence. NoEndDate ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.NeverEnd
+                : taskItem. ObjectRecurrence. WeeklyRecurrence. EndAfter ? Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterNOccurrences : Aspose.Email.Mapi.MapiCalendarRecurrenceEndType.EndAfterDate;
               weeklyPattern.PatternType = Aspose.Email.Mapi.MapiCalendarRecurrencePatternType.Week;
               SetTaskWeeklyRecurrence( taskItem, ref weeklyPattern);
               recurrencePattern = weeklyPattern;
