@@ -440,7 +440,6 @@ namespace PSTWriter
                 m_ObjPersonalStorage = null;
                 m_originalPSTFileName = null;
                 m_pstFileName = null;
-                m_objLogFile = null;
                 if(m_isMultipartExport)
                     CreateCSVReportofMultiPartExportMapping();
                 if (m_mappingPoolForMultiExprt != null)

@@ -485,9 +485,6 @@ namespace PSTWriter
                 }
                 if (m_mappingPoolForMultiExprt != null)
                     m_mappingPoolForMultiExprt.Clear();
-                // The logger is cleared last; after this, the catch below would dereference a null
-                // logger.
-                m_objLogFile = null;
             }
             catch (Exception exp)
             {

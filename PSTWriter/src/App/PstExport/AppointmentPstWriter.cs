@@ -407,9 +407,6 @@ namespace App.PstExport
                 personalStorage = null;
                 OriginalFilePath = null;
                 PstFilePath = null;
-                // ErrorLog is cleared before the CSV is written. Errors in the report step then go
-                // unlogged, which is why the null-conditional calls are used.
-                ErrorLog = null;
                 if (IsMultiPartExport)
                 {
                     // The report is written before the mapping is cleared, since it reads from the
