@@ -316,6 +316,11 @@ namespace RalneLio.Tools.OutlookComponent
                 p_objGetParams.EnumMode = TORTEZA.MailExaminerCommon.Mode.Full;
                 p_objGetParams.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 p_objGetParams.AttachFilter.ExcludeAll = false;
+                if (p_obj != null)
+                {
+                    string f_strReaderID = ((TORTEZA.SysMessagingItems.GenericItemID)p_obj).m_objFolderID.m_objMailboxId.m_strReaderID;
+                    f_AppObj = m_ReaderId_ReaderObj[f_strReaderID].GetCalendar(p_objGetParams, (AppointmentID)p_obj);
+                }
 
                 if (p_obj != null && f_AppObj != null)
                 {

@@ -31,6 +31,7 @@ namespace TORTEZA.Reader.Reader2
 
         Mail GetMail(GetParams p_objGetParams, MailID p_objMailId);
         ContactItem GetContact(GetParams p_objGetParams, ContactID p_objContactID);
+        AppointmentItem GetCalendar(GetParams p_objGetParams, AppointmentID p_objCalendarID);
         DistListItem GetDistributionList(GetParams p_objGetParams, DistributionListID p_objDistributionListID);
         NoteItem GetNote(GetParams p_objGetParams, NoteID p_objNoteID);
         TaskItem GetTask(GetParams p_objGetParams, TaskID p_objTaskID);
