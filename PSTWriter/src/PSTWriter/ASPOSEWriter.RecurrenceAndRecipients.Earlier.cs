@@ -93,23 +93,23 @@ namespace PSTWriter
                 p_objMonthly.StartDay = (CalendarDay)p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.Day;
                 p_objMonthly.StartOffset = p_objRecur.Week;
 
-                // Any Week_Day text other than the five listed names, including null, gives
+                // Week is the weekday's position in the month (5 the last); any other value gives
                 // DayPosition.None.
-                switch (p_objRecur.Week_Day)
+                switch (p_objRecur.Week)
                 {
-                    case "Monday":
+                    case 1:
                         p_objMonthly.StartPosition = DayPosition.First;
                         break;
-                    case "Tuesday":
+                    case 2:
                         p_objMonthly.StartPosition = DayPosition.Second;
                         break;
-                    case "Wednesday":
+                    case 3:
                         p_objMonthly.StartPosition = DayPosition.Third;
                         break;
-                    case "Thursday":
+                    case 4:
                         p_objMonthly.StartPosition = DayPosition.Fourth;
                         break;
-                    case "Friday":
+                    case 5:
                         p_objMonthly.StartPosition = DayPosition.Last;
                         break;
                     default:

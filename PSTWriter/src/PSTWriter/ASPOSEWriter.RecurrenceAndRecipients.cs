@@ -29,27 +29,27 @@ namespace PSTWriter
                     StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppointmentObj.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString()),
                     StartOffset = pMonthly.Week
                 };
-                // Week_Day must match the exact, case-sensitive English day name. Any other value,
-                // including Saturday and Sunday, sets the position to None.
-                switch (pMonthly.Week_Day)
+                // Week is the weekday's position in the month: 1 to 4 the first to fourth, 5 the
+                // last. Any other value sets the position to None.
+                switch (pMonthly.Week)
                 {
-                    case "Monday":
+                    case 1:
                         monthlyPattern.StartPosition = DayPosition.First;
                         break;
 
-                    case "Tuesday":
+                    case 2:
                         monthlyPattern.StartPosition = DayPosition.Second;
                         break;
 
-                    case "Wednesday":
+                    case 3:
                         monthlyPattern.StartPosition = DayPosition.Third;
                         break;
 
-                    case "Thursday":
+                    case 4:
                         monthlyPattern.StartPosition = DayPosition.Fourth;
                         break;
 
-                    case "Friday":
+                    case 5:
                         monthlyPattern.StartPosition = DayPosition.Last;
                         break;
 

@@ -73,22 +73,23 @@ namespace App.PstExport
                 l_eml_MonthlyRecurrencePatter.Occurs = l_Calendar_MonthlyRecurrencePattern.Occurrence;
                 l_eml_MonthlyRecurrencePatter.StartDay = (CalendarDay)Enum.Parse(typeof(CalendarDay), p_AppItem.RecurrenceObject.RecurrenceStartDate.DayOfWeek.ToString());
                 l_eml_MonthlyRecurrencePatter.StartOffset = l_Calendar_MonthlyRecurrencePattern.Week;
-                // Any other text, including null, gives DayPosition.None.
-                switch (l_Calendar_MonthlyRecurrencePattern.Week_Day)
+                // Week is the weekday's position in the month (5 the last); any other value gives
+                // DayPosition.None.
+                switch (l_Calendar_MonthlyRecurrencePattern.Week)
                 {
-                    case "Monday":
+                    case 1:
                         l_eml_MonthlyRecurrencePatter.StartPosition = DayPosition.First;
                         break;
-                    case "Tuesday":
+                    case 2:
                         l_eml_MonthlyRecurrencePatter.StartPosition = DayPosition.Second;
                         break;
-                    case "Wednesday":
+                    case 3:
                         l_eml_MonthlyRecurrencePatter.StartPosition = DayPosition.Third;
                         break;
-                    case "Thursday":
+                    case 4:
                         l_eml_MonthlyRecurrencePatter.StartPosition = DayPosition.Fourth;
                         break;
-                    case "Friday":
+                    case 5:
                         l_eml_MonthlyRecurrencePatter.StartPosition = DayPosition.Last;
                         break;
                     default:
