@@ -88,8 +88,8 @@ namespace PSTWriter
                 objDailyPattern.Period = (uint)objDaily.Interval;
             MapiCalendarEventRecurrence objRecurrence = new MapiCalendarEventRecurrence();
             objRecurrence.RecurrencePattern = objDailyPattern;
-            // The clip range uses the same Start and End as the pattern.
-            objRecurrence.ClipEnd = p_AppointmentObj.End;
+            // The clip range uses the same start and end dates as the pattern.
+            objRecurrence.ClipEnd = p_AppointmentObj.RecurrenceObject.RecurrenceEndDate;
             objRecurrence.ClipStart = p_AppointmentObj.Start;
             f_MapiCalendarObj.Recurrence = objRecurrence;
            
