@@ -383,13 +383,20 @@ namespace PSTWriter
 
                         if (!String.IsNullOrEmpty(p_AppointmentObj.To))
                         {
+                            getMailAddressCollection(p_AppointmentObj.To, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO, ref objOptionalAttendeesColl);
                             getRecipeintCollection(p_AppointmentObj.To, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO, ref objMapiRepCollection);
                         }
                         if (!String.IsNullOrEmpty(p_AppointmentObj.CC))
+                        {
+                            getMailAddressCollection(p_AppointmentObj.CC, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC, ref objOptionalAttendeesColl);
                             getRecipeintCollection(p_AppointmentObj.CC, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC, ref objMapiRepCollection);
+                        }
 
                         if (!String.IsNullOrEmpty(p_AppointmentObj.BCC))
+                        {
+                            getMailAddressCollection(p_AppointmentObj.BCC, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC, ref objOptionalAttendeesColl);
                             getRecipeintCollection(p_AppointmentObj.BCC, String.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC, ref objMapiRepCollection);
+                        }
 
                         if (!String.IsNullOrEmpty(p_AppointmentObj.Location))
                             strLocaiton = p_AppointmentObj.Location;

@@ -498,21 +498,23 @@ namespace PSTWriter
                         // Check to
                         if (!string.IsNullOrEmpty(p_AppointmentObj.To))
                         {
-                            // Recipients are gathered into mapRecipientCollection, but that
-                            // collection is not attached to the appointment anywhere in this
-                            // method.
+                            // The attendees go into mapAddressCollection, which the Appointment
+                            // below is built with.
+                            getMailAddressCollection(p_AppointmentObj.To, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO, ref mapAddressCollection);
                             getRecipeintCollection(p_AppointmentObj.To, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_TO, ref mapRecipientCollection);
                         }
 
                         // Check cc
                         if (!string.IsNullOrEmpty(p_AppointmentObj.CC))
                         {
+                            getMailAddressCollection(p_AppointmentObj.CC, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC, ref mapAddressCollection);
                             getRecipeintCollection(p_AppointmentObj.CC, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_CC, ref mapRecipientCollection);
                         }
 
                         // Check bcc
                         if (!string.IsNullOrEmpty(p_AppointmentObj.BCC))
                         {
+                            getMailAddressCollection(p_AppointmentObj.BCC, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC, ref mapAddressCollection);
                             getRecipeintCollection(p_AppointmentObj.BCC, string.Empty, Aspose.Email.Mapi.MapiRecipientType.MAPI_BCC, ref mapRecipientCollection);
                         }
 

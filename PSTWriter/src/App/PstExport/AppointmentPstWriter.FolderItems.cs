@@ -377,14 +377,17 @@ namespace App.PstExport
 
                         if (!string.IsNullOrEmpty(appointmentItem.To))
                         {
+                            AddMailAddressRecipients(appointmentItem.To, string.Empty, MapiRecipientType.MAPI_TO, ref mailAddrs);
                             getRecipeintCollection(appointmentItem.To, string.Empty, MapiRecipientType.MAPI_TO, ref mapiRcpts);
                         }
                         if (!string.IsNullOrEmpty(appointmentItem.CC))
                         {
+                            AddMailAddressRecipients(appointmentItem.CC, string.Empty, MapiRecipientType.MAPI_CC, ref mailAddrs);
                             getRecipeintCollection(appointmentItem.CC, string.Empty, MapiRecipientType.MAPI_CC, ref mapiRcpts);
                         }
                         if (!string.IsNullOrEmpty(appointmentItem.BCC))
                         {
+                            AddMailAddressRecipients(appointmentItem.BCC, string.Empty, MapiRecipientType.MAPI_BCC, ref mailAddrs);
                             getRecipeintCollection(appointmentItem.BCC, string.Empty, MapiRecipientType.MAPI_BCC, ref mapiRcpts);
                         }
                         if (!string.IsNullOrEmpty(appointmentItem.Location))
