@@ -237,9 +237,8 @@ namespace PSTWriter
                     p_Messageobj.SetProperty(objMapiProperty);
                     objMapiProperty = null;
 
-                    // Written as DateTime.ToString text, so the format follows the current
-                    // culture.
-                    objMapiProperty = new MapiProperty(2149515267, Encoding.Unicode.GetBytes(p_sysEmail.ReminderTime.ToString()));
+                    // Written as a time (FILETIME), the property's type.
+                    objMapiProperty = new MapiProperty(2149515328, convertDateTime(p_sysEmail.ReminderTime));
                     p_Messageobj.SetProperty(objMapiProperty);
                     objMapiProperty = null;
                 }

@@ -214,7 +214,7 @@ namespace PSTWriter
                     objProperty = new MapiProperty(0x801C000BL, BitConverter.GetBytes(1));
                     p_Messageobj.SetProperty(objProperty);
                     objProperty = null;
-                    objProperty = new MapiProperty(0x801F0003L, Encoding.Unicode.GetBytes(p_sysEmail.ReminderTime.ToString()));
+                    objProperty = new MapiProperty(0x801F0040L, convertDateTime(p_sysEmail.ReminderTime));
                     p_Messageobj.SetProperty(objProperty);
                     objProperty = null;
                 }

@@ -317,12 +317,12 @@ namespace App.PstExport
                     if (p_objMail.ReminderSet)
                     {
                         // The reminder flag is written as a 4-byte integer 1, and the reminder
-                        // time as culture-formatted text, not as a file time.
+                        // time as a file time.
                         objMapiProperty = new Aspose.Email.Mapi.MapiProperty(2149318667, BitConverter.GetBytes(1));
                         appointmentItem.SetProperty(objMapiProperty);
                         objMapiProperty = null;
 
-                        objMapiProperty = new Aspose.Email.Mapi.MapiProperty(2149515267, Encoding.Unicode.GetBytes(p_objMail.ReminderTime.ToString()));//ReminderTime
+                        objMapiProperty = new Aspose.Email.Mapi.MapiProperty(2149515328, GetFileTimeBytes(p_objMail.ReminderTime));//ReminderTime
                         appointmentItem.SetProperty(objMapiProperty);
                         objMapiProperty = null;
                     }
